@@ -1,0 +1,23 @@
+/*
+ * Enums for the JSON text output styles and the JSON node kinds.
+ */
+using System;
+
+namespace SimpleJSON
+{
+	public enum JSONTextMode
+	{
+		Compact,
+		Indent,
+	}
+    public enum JSONNodeType
+    {
+        Array = 1,
+        Object = 2,
+        String = 3,
+        Number = 4,
+        NullValue = 5,
+        Boolean = 6,
+        None = 7,
+    }
+}
