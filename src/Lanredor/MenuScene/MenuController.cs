@@ -6,7 +6,6 @@ using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Enums = Lanredor.MenuScene.Enums;
 
 namespace Lanredor.MenuScene
 {

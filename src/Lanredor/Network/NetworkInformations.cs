@@ -18,6 +18,8 @@ namespace Lanredor.Network
         private System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping();
         private const int timeout = 3000;
         private bool reachable;
+        // The addresses pinged in turn; the scene may set its own list.
+        public string[] pingIps = { "8.8.8.8", "208.67.222.222", "74.82.42.42", "85.194.81.182", "195.175.39.39", "180.76.76.76", "200.181.14.3", "197.189.228.154" };
 
         void Awake()
         {
@@ -87,7 +89,6 @@ namespace Lanredor.Network
 
         private IEnumerator CheckInternetReachability(float recheckTime = -1f)
         {
-            string[] pingIps = { "8.8.8.8", "208.67.222.222", "74.82.42.42", "85.194.81.182", "195.175.39.39", "180.76.76.76", "200.181.14.3", "197.189.228.154" };
             WaitForSeconds waitForTwoSeconds = null;
 
             if (recheckTime!=-1f)

@@ -1,0 +1,175 @@
+// The host example: it does the engine host's part for the game's scripts. It registers the scenes it builds, starts the
+// game at build index 0, runs the frames and turns typed commands into the input a player would give.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using EngineHost;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Player
+{
+    public class Options
+    {
+        public string Data = Path.Combine(Path.GetTempPath(), "player-data");
+        public bool Offline;
+        public bool Debug;
+        public string Cdn = FindUp("stubs/cdn");
+        public string PingAddress = "127.0.0.1";
+
+        static string FindUp(string relative)
+        {
+            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                if (Directory.Exists(Path.Combine(dir.FullName, relative))) return Path.Combine(dir.FullName, relative);
+            return null;
+        }
+    }
+
+    public static class Game
+    {
+        public static Options Options { get; private set; } = new Options();
+        public static Action<string> Out = Console.WriteLine;
+        public static bool Quit { get; private set; }
+
+        /// <summary>A fresh game: a fresh engine state over the data folder, the scenes registered, build index 0 loaded.</summary>
+        public static void Start(Options options)
+        {
+            Options = options;
+            Quit = false;
+            Host.Print = s => Out(s);
+            Host.Reset(options.Data);
+            Host.CdnFolder = options.Offline ? null : options.Cdn;
+            Scenes.Register();
+            Host.Start(0);
+        }
+
+        public static void Run(IEnumerable<string> lines)
+        {
+            foreach (var line in lines)
+            {
+                if (line.Trim() == "" || line.TrimStart().StartsWith("#")) continue;
+                Out("> " + line.Trim());
+                Execute(line.Trim());
+                if (Quit) break;
+            }
+        }
+
+        public static void Execute(string line)
+        {
+            var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            try
+            {
+                switch (parts[0])
+                {
+                    case "wait": Host.Run(Float(parts[1])); break;
+                    case "call": Call(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null); break;
+                    case "tap": if (parts.Length == 3 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)) Touches.Tap(new Vector2(x, Float(parts[2]))); else Tap(string.Join(" ", parts.Skip(1))); break;
+                    case "pinch": Touches.Pinch(parts[1] == "in"); break;
+                    case "drag": Touches.Drag(new Vector2(Float(parts[1]), Float(parts[2]))); break;
+                    case "key": Touches.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true)); break;
+                    case "pause": Host.Pause(true); Out("paused"); break;
+                    case "resume": Host.Pause(false); Host.Step(); Out("resumed"); break;
+                    case "show": Show(); break;
+                    case "prefs": foreach (var p in PlayerPrefs.All()) Out(p.Key + " = " + p.Value); break;
+                    case "quit": Host.Quit(); Quit = true; Out("quit"); break;
+                    default: Out("unknown command: " + parts[0]); break;
+                }
+            }
+            catch (Exception e) when (!(e is OutOfMemoryException))
+            {
+                Out("error: " + (e is TargetInvocationException t ? t.InnerException : e).Message);
+            }
+        }
+
+        static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+
+        static readonly Assembly[] assemblies = { typeof(GameControllerBaseClass).Assembly, typeof(Object).Assembly };
+        static Type FindType(string name) =>
+            assemblies.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.Name == name || t.FullName == name)
+            ?? throw new ArgumentException("no type " + name);
+
+        /// <summary>A UI button's click: the public method of the first active component of that type, or a static one.</summary>
+        static void Call(string target, string arg)
+        {
+            int dot = target.LastIndexOf('.');
+            var type = FindType(target.Substring(0, dot));
+            var name = target.Substring(dot + 1);
+            var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                .Where(m => m.Name == name && m.GetParameters().Length == (arg == null ? 0 : 1)).OrderBy(m => m.IsStatic).FirstOrDefault()
+                ?? throw new ArgumentException("no public method " + target);
+            object instance = null;
+            if (!method.IsStatic)
+                instance = Host.AllComponents(false).FirstOrDefault(c => type.IsInstanceOfType(c))
+                    ?? throw new ArgumentException("no active " + type.Name);
+            var args = arg == null ? null : new[] { Parse(arg, method.GetParameters()[0].ParameterType) };
+            var result = method.Invoke(instance, args);
+            if (result is System.Collections.IEnumerator e && instance is MonoBehaviour mb) mb.StartCoroutine(e);
+            Out("called " + target + (arg == null ? "" : " " + arg));
+            Host.Step();
+        }
+
+        static object Parse(string arg, Type type)
+        {
+            if (type == typeof(string)) return arg;
+            if (type == typeof(GameObject)) return Host.AllObjects().FirstOrDefault(g => g.name == arg) ?? throw new ArgumentException("no object " + arg);
+            if (type.IsEnum) return Enum.Parse(type, arg, true);
+            return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>A tap on an object: a UI button is clicked, a scene object is touched at its screen point.</summary>
+        static void Tap(string name)
+        {
+            var g = Host.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new ArgumentException("no active object " + name);
+            if (g.transform is RectTransform)
+            {
+                if (!UIHost.Click(g)) throw new ArgumentException(name + " has no interactable button");
+                Out("clicked " + name);
+                Host.Step();
+                return;
+            }
+            var collider = g.GetComponent<Collider2D>();
+            var world = collider != null ? collider.bounds.center : g.transform.position;
+            Touches.Tap(Camera.main.WorldToScreenPoint(world));
+        }
+
+        static void Show()
+        {
+            Out("scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+            var manager = Host.AllComponents(false).OfType<MenuManager>().FirstOrDefault();
+            if (manager != null && manager.CurrentMenu) Out("menu: " + manager.CurrentMenu.name);
+            foreach (var t in Host.AllComponents(false).OfType<Text>()) Out("  " + t.name + ": " + t.text?.Replace("\n", "\\n"));
+            Out("coins: " + GeneralSettings.coins);
+        }
+    }
+
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            var options = new Options();
+            string script = null;
+            for (int i = 0; i < args.Length; i++)
+            {
+                switch (args[i])
+                {
+                    case "--data": options.Data = args[++i]; break;
+                    case "--offline": options.Offline = true; break;
+                    case "--debug": options.Debug = true; break;
+                    default: script = args[i]; break;
+                }
+            }
+            Game.Start(options);
+            Game.Run(script != null ? File.ReadLines(script) : ReadStdin());
+        }
+
+        static IEnumerable<string> ReadStdin()
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) yield return line;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// The "Menu" scene.
+namespace Player
+{
+    public static partial class Scenes
+    {
+        static void Menu()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// The "Tutorial" scene.
+namespace Player
+{
+    public static partial class Scenes
+    {
+        static void Tutorial()
+        {
+        }
+    }
+}

@@ -1,0 +1,28 @@
+/*
+ * Shared random helpers: a float draw in [0, 1) and an in-place shuffle of a list of ints.
+ */
+using System.Collections.Generic;
+
+public static class Randomness
+{
+    private static readonly System.Random random = new System.Random();
+
+    public static float Rnd()
+    {
+        return (float)random.NextDouble();
+    }
+
+    /// <summary>
+    /// Fisher-Yates shuffle: every order of the list is equally likely.
+    /// </summary>
+    public static void ShuffleListOfInts(List<int> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = random.Next(i + 1);
+            int temp = list[i];
+            list[i] = list[j];
+            list[j] = temp;
+        }
+    }
+}

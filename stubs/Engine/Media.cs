@@ -1,0 +1,332 @@
+// Stand-in for the game engine's assets and time-based components: Sprite, Texture2D, Font, Material, TextAsset, AudioClip,
+// AudioSource, ParticleSystem, Animator and Animation (with the clip events a scene attaches), Renderer, the orthographic
+// Camera, 2D colliders and the point raycast, Resources, AssetBundle, WWW from the download folder, Caching, GUI and the
+// Android bridge (both report their calls and draw or do nothing).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EngineHost;
+
+namespace UnityEngine
+{
+    public class Texture : Object { public int width = 64, height = 64; }
+    public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
+    public class Sprite : Object { public Texture2D texture; }
+    public class Font : Object { }
+    public class Material : Object
+    {
+        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
+        public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
+        public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
+    }
+    public class TextAsset : Object
+    {
+        public string text { get; }
+        public TextAsset(string text) { this.text = text; }
+    }
+    public class AudioClip : Object { public float length = 1; }
+
+    /// <summary>Something that plays for a length of game time, measured by the host's frames.</summary>
+    public abstract class Playing : Behaviour, ITicking
+    {
+        internal float elapsed = -1;
+        internal abstract float Length { get; }
+        internal virtual bool Looping => false;
+        public bool isPlaying => elapsed >= 0 && (Looping || elapsed < Length);
+        public float time { get => Math.Max(0, elapsed); set => elapsed = value; }
+        public virtual void Play() => elapsed = 0;
+        public void Stop() => elapsed = -1;
+        void ITicking.Tick() { if (elapsed >= 0) elapsed += Time.deltaTime; }
+        void OnDisable() => elapsed = -1;
+    }
+
+    public class AudioSource : Playing
+    {
+        public AudioClip clip;
+        public float volume = 1;
+        public bool loop, mute, playOnAwake;
+        internal override float Length => clip ? clip.length : 0;
+        internal override bool Looping => loop;
+        public void PlayOneShot(AudioClip shot) { clip = shot; Play(); }
+    }
+
+    public class ParticleSystem : Playing
+    {
+        public float duration = 1;
+        public bool loop;
+        internal override float Length => duration;
+        internal override bool Looping => loop;
+        public void Play(bool withChildren) => Play();
+    }
+
+    public class AnimationClip : Object { public float length = 1; }
+
+    public class Animation : Playing
+    {
+        public AnimationClip clip = new AnimationClip();
+        internal override float Length => clip.length;
+        public bool Play(string animation) { Play(); return true; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string stateName;
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+        public int shortNameHash => Animator.StringToHash(stateName);
+        public int fullPathHash => Animator.StringToHash("Base Layer." + stateName);
+        public bool IsName(string name) => name == stateName || name == "Base Layer." + stateName;
+    }
+
+    public class Animator : Behaviour, ITicking
+    {
+        static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly List<(string kind, string key, bool value, float time, string function)> clipEvents = new List<(string, string, bool, float, string)>();
+        readonly List<(float at, string function)> due = new List<(float, string)>();
+        /// <summary>Host: each state's clip length in seconds (1 when not set) and the state played when enabled.</summary>
+        public readonly Dictionary<string, float> StateLengths = new Dictionary<string, float>();
+        public string DefaultState = "Idle";
+        string state = "Idle";
+        float stateTime;
+        public float speed = 1;
+
+        public static int StringToHash(string name)
+        {
+            int hash = name.Aggregate(17, (h, c) => unchecked(h * 31 + c));
+            names[hash] = name;
+            return hash;
+        }
+        static string Short(string name) => name.StartsWith("Base Layer.") ? name.Substring(11) : name;
+
+        /// <summary>Host: a clip event that sends `function` to this object `time` seconds after the state is played.</summary>
+        public void OnState(string stateName, float time, string function) => clipEvents.Add(("state", stateName, true, time, function));
+        /// <summary>Host: a clip event sent `time` seconds after the Animator is enabled.</summary>
+        public void OnEnabled(float time, string function) => clipEvents.Add(("enable", null, true, time, function));
+        /// <summary>Host: a clip event sent `time` seconds after the bool parameter turns to `value` (or the trigger is set).</summary>
+        public void OnParameter(string parameter, bool value, float time, string function) => clipEvents.Add(("param", parameter, value, time, function));
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => Enter(Short(stateName), normalizedTime);
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0) =>
+            Enter(names.TryGetValue(stateNameHash, out var n) ? Short(n) : stateNameHash.ToString(), normalizedTime);
+        public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
+        public void SetBool(string name, bool value)
+        {
+            if (GetBool(name) == value) return;
+            bools[name] = value;
+            Fire("param", name, value);
+        }
+        public void SetTrigger(string name) => Fire("param", Short(name), true);
+        public void SetTrigger(int hash) => SetTrigger(names.TryGetValue(hash, out var n) ? n : hash.ToString());
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            new AnimatorStateInfo { stateName = state, length = Length(state), normalizedTime = stateTime / Length(state) };
+
+        float Length(string s) => StateLengths.TryGetValue(s, out var l) ? l : 1;
+        void Enter(string s, float normalizedTime)
+        {
+            state = s;
+            stateTime = normalizedTime * Length(s);
+            due.RemoveAll(d => true);
+            Fire("state", s, true);
+        }
+        void Fire(string kind, string key, bool value)
+        {
+            foreach (var e in clipEvents.Where(e => e.kind == kind && e.key == key && e.value == value))
+                due.Add((Time.time + e.time, e.function));
+        }
+        void OnEnable()
+        {
+            state = DefaultState; stateTime = 0;
+            Fire("enable", null, true);
+        }
+        void OnDisable() => due.Clear();
+        void ITicking.Tick()
+        {
+            stateTime += Time.deltaTime * speed;
+            foreach (var d in due.Where(d => d.at <= Time.time + 1e-4f).ToList())
+            {
+                due.Remove(d);
+                gameObject.SendMessage(d.function);
+            }
+        }
+    }
+
+    public class Renderer : Component
+    {
+        Material instance;
+        public Material sharedMaterial = new Material();
+        public bool enabled = true;
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
+        public Material material => instance ?? (instance = new Material { name = sharedMaterial.name + " (Instance)" });
+    }
+    public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
+    public class MeshRenderer : Renderer { }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float orthographicSize = 5;
+        public bool orthographic = true;
+        public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+        float UnitsPerPixel => 2 * orthographicSize / Screen.height;
+        public Vector3 ScreenToWorldPoint(Vector3 p) =>
+            new Vector3(transform.position.x + (p.x - Screen.width / 2f) * UnitsPerPixel, transform.position.y + (p.y - Screen.height / 2f) * UnitsPerPixel, transform.position.z + p.z);
+        public Vector3 WorldToScreenPoint(Vector3 p) =>
+            new Vector3(Screen.width / 2f + (p.x - transform.position.x) / UnitsPerPixel, Screen.height / 2f + (p.y - transform.position.y) / UnitsPerPixel, p.z - transform.position.z);
+        public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(p), Vector3.forward);
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset;
+        internal virtual Vector2 Size => Vector2.zero;
+        public Bounds bounds
+        {
+            get
+            {
+                var s = transform.lossyScale;
+                var c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0);
+                return new Bounds(c, new Vector3(Size.x * Math.Abs(s.x), Size.y * Math.Abs(s.y), 0));
+            }
+        }
+        public bool OverlapPoint(Vector2 point) => bounds.Contains(point);
+    }
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        internal override Vector2 Size => size;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Vector2 point { get; internal set; }
+        public Transform transform => collider ? collider.transform : null;
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+    }
+
+    public static class Physics2D
+    {
+        /// <summary>With a zero direction, a point test: the front-most enabled collider of an active object under the point.</summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction)
+        {
+            var hits = Host.AllObjects().Select((g, i) => (g, i)).Where(p => p.g.activeInHierarchy)
+                .SelectMany(p => p.g.GetComponents<Collider2D>().Select(c => (c, p.i)))
+                .Where(p => p.c.enabled && p.c.OverlapPoint(origin))
+                .OrderBy(p => p.c.transform.position.z).ThenByDescending(p => p.i);
+            var hit = hits.FirstOrDefault();
+            return new RaycastHit2D { collider = hit.c, point = origin };
+        }
+    }
+
+    public static class Resources
+    {
+        /// <summary>Reads a text file from the Resources folder shipped beside the game's binaries.</summary>
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static Object Load(string path, Type type)
+        {
+            var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
+            var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
+            return file == null || type != typeof(TextAsset) ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+        }
+    }
+
+    public class AssetBundle : Object
+    {
+        /// <summary>Host: prefab builders served as bundles by file name (e.g. "SceneHolder1.unity3d").</summary>
+        public static readonly Dictionary<string, Func<GameObject>> Registered = new Dictionary<string, Func<GameObject>>();
+        static readonly List<string> loaded = new List<string>();
+        Func<GameObject> prefab;
+        string[] assetNames = new string[0];
+
+        public static AssetBundle LoadFromFile(string path)
+        {
+            var file = path.Split('/', '\\', '!').Last();
+            if (loaded.Contains(file)) { Debug.LogError("The AssetBundle '" + path + "' can't be loaded because another AssetBundle with the same files is already loaded."); return null; }
+            var bundle = new AssetBundle { name = file };
+            if (Registered.TryGetValue(file, out var builder)) bundle.prefab = builder;
+            else if (File.Exists(path)) bundle.assetNames = File.ReadAllLines(path).Where(l => l.Trim() != "").ToArray();
+            else { Debug.LogError("Unable to open archive file: " + path); return null; }
+            loaded.Add(file);
+            return bundle;
+        }
+        public Object LoadAsset(string name) => LoadAsset(name, typeof(GameObject));
+        public Object LoadAsset(string name, Type type)
+        {
+            if (prefab != null && Path.GetFileNameWithoutExtension(this.name) == name) return Host.BuildPrefab(prefab);
+            if (!assetNames.Contains(name)) return null;
+            if (type == typeof(Texture2D)) return new Texture2D(64, 64) { name = name };
+            if (type == typeof(Sprite)) return new Sprite { name = name };
+            return new TextAsset(name) { name = name };
+        }
+        public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
+        public string[] GetAllAssetNames() => prefab != null ? new[] { Path.GetFileNameWithoutExtension(name) } : assetNames.ToArray();
+        public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(name); destroyed = true; }
+        internal static void Reset() => loaded.Clear();
+    }
+
+    /// <summary>Downloads by URL from the host's download folder: the URL's last path segment names the file.</summary>
+    public class WWW : IDisposable
+    {
+        public string url { get; }
+        public string error { get; }
+        public byte[] bytes { get; } = new byte[0];
+        public string text => System.Text.Encoding.UTF8.GetString(bytes);
+        public bool isDone => true;
+        public float progress => 1;
+        public WWW(string url)
+        {
+            this.url = url;
+            var file = Host.CdnFolder == null ? null : Path.Combine(Host.CdnFolder, Uri.UnescapeDataString(url.Split('?')[0].TrimEnd('/').Split('/').Last()));
+            if (Host.CdnFolder == null) error = "Cannot resolve destination host";
+            else if (!File.Exists(file)) error = "404 Not Found";
+            else bytes = File.ReadAllBytes(file);
+        }
+        public void Dispose() { }
+    }
+
+    public static class Caching
+    {
+        public static bool CleanCache()
+        {
+            var dir = Application.temporaryCachePath;
+            foreach (var f in Directory.GetFiles(dir, "*", SearchOption.AllDirectories)) File.Delete(f);
+            Host.Print("[Caching] cache cleared");
+            return true;
+        }
+    }
+
+    public static class GUI
+    {
+        public static string TextArea(Rect position, string text) => text;
+        public static bool Button(Rect position, string text) => false;
+        public static void Label(Rect position, string text) { }
+    }
+
+    public class AndroidJavaObject : IDisposable
+    {
+        readonly string className;
+        public AndroidJavaObject(string className, params object[] args) { this.className = className; Report("new", args); }
+        protected void Report(string member, object[] args) => Host.Print("[Android] " + className + "." + member + "(" + string.Join(", ", args.Select(a => a is AndroidJavaObject j ? j.className : a)) + ")");
+        public void Call(string method, params object[] args) => Report(method, args);
+        public T Call<T>(string method, params object[] args) { Report(method, args); return Default<T>(); }
+        public void CallStatic(string method, params object[] args) => Report(method, args);
+        public T CallStatic<T>(string method, params object[] args) { Report(method, args); return Default<T>(); }
+        public T Get<T>(string field) { Report(field, new object[0]); return Default<T>(); }
+        public T GetStatic<T>(string field) { Report(field, new object[0]); return typeof(T) == typeof(string) ? (T)(object)field : Default<T>(); }
+        static T Default<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(typeof(T).Name) : default;
+        public void Dispose() { }
+    }
+    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
+}
+
+namespace UnityEngine.Advertisements { }
+namespace UnityEngine.Analytics { }
