@@ -128,6 +128,7 @@ public class LogCollector : MonoBehaviour
         if ((GeneralSettings.showSplash == true) && (doNotCreateLogFirstTime == false))
         {
             string[] logsPaths = Directory.GetFiles(applicationDataPath + FOLDERNAME, "*.txt");
+            Array.Sort(logsPaths);
 
             int logNumber = GetLogNumber(logsPaths);
 

@@ -32,6 +32,18 @@ namespace Tests
             return log.ToString(from, log.Length - from);
         }
 
+        /// <summary>Runs frames, giving background work (the network check's ping thread) real time, until the text is printed.</summary>
+        public bool WaitFor(string text, int tries = 100)
+        {
+            int from = log.Length;
+            for (int i = 0; i < tries && !log.ToString(from, log.Length - from).Contains(text); i++)
+            {
+                System.Threading.Thread.Sleep(20);
+                Game.Run(new[] { "wait 0.1" });
+            }
+            return log.ToString(from, log.Length - from).Contains(text);
+        }
+
         public string Output => log.ToString();
     }
 }

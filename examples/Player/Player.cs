@@ -98,18 +98,26 @@ namespace Player
             int dot = target.LastIndexOf('.');
             var type = FindType(target.Substring(0, dot));
             var name = target.Substring(dot + 1);
-            var method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-                .Where(m => m.Name == name && m.GetParameters().Length == (arg == null ? 0 : 1)).OrderBy(m => m.IsStatic).FirstOrDefault()
-                ?? throw new ArgumentException("no public method " + target);
-            object instance = null;
-            if (!method.IsStatic)
-                instance = Host.AllComponents(false).FirstOrDefault(c => type.IsInstanceOfType(c))
-                    ?? throw new ArgumentException("no active " + type.Name);
-            var args = arg == null ? null : new[] { Parse(arg, method.GetParameters()[0].ParameterType) };
-            var result = method.Invoke(instance, args);
-            if (result is System.Collections.IEnumerator e && instance is MonoBehaviour mb) mb.StartCoroutine(e);
-            Out("called " + target + (arg == null ? "" : " " + arg));
-            Host.Step();
+            int given = arg == null ? 0 : 1;
+            foreach (var method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                .Where(m => m.Name == name && m.GetParameters().Count(p => !p.IsOptional) <= given && m.GetParameters().Length >= given)
+                .OrderBy(m => m.IsStatic).ThenBy(m => m.GetParameters().Length))
+            {
+                var ps = method.GetParameters();
+                object[] args;
+                try { args = ps.Select((p, i) => i < given ? Parse(arg, p.ParameterType) : p.DefaultValue).ToArray(); }
+                catch (Exception x) when (x is FormatException || x is InvalidCastException) { continue; }
+                object instance = null;
+                if (!method.IsStatic)
+                    instance = Host.AllComponents(false).FirstOrDefault(c => type.IsInstanceOfType(c))
+                        ?? throw new ArgumentException("no active " + type.Name);
+                var result = method.Invoke(instance, args);
+                if (result is System.Collections.IEnumerator e && instance is MonoBehaviour mb) mb.StartCoroutine(e);
+                Out("called " + target + (arg == null ? "" : " " + arg));
+                Host.Step();
+                return;
+            }
+            throw new ArgumentException("no public method " + target + " taking " + given + " argument(s)");
         }
 
         static object Parse(string arg, Type type)

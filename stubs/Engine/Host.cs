@@ -293,7 +293,7 @@ namespace EngineHost
         {
             for (; t != null && !engineBases.Contains(t); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsNotSerialized) yield return f;
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))) yield return f;
         }
         static object CopyValue(object v, Dictionary<object, object> map)
         {
@@ -312,7 +312,7 @@ namespace EngineHost
                 foreach (var e in l) nl.Add(CopyValue(e, map));
                 return nl;
             }
-            if (v.GetType().IsSerializable && v.GetType().GetConstructor(Type.EmptyTypes) != null)
+            if (v.GetType().IsDefined(typeof(SerializableAttribute), false) && v.GetType().GetConstructor(Type.EmptyTypes) != null)
             {
                 var n = Activator.CreateInstance(v.GetType());
                 foreach (var f in Fields(v.GetType())) f.SetValue(n, CopyValue(f.GetValue(v), map));

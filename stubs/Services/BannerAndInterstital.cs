@@ -2,6 +2,7 @@
 // A rewarded video ends as a watched one does: RewardVideoCompleted is sent to the RewardVideoManager object,
 // "true" while the network was last seen reachable, else "false" (no video to show).
 using EngineHost;
+using Lanredor.Network;
 using UnityEngine;
 
 public class BannerAndInterstital : MonoBehaviour
@@ -16,6 +17,8 @@ public class BannerAndInterstital : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
+    void Start() => NetworkInformations.Instance.SetObserver(this);
+
     static void Report(string what) => Host.Print("[Ads] " + what);
     public void LoadAds() => Report("load ads");
     public void ShowInterstitial() => Report("show interstitial");
@@ -23,7 +26,11 @@ public class BannerAndInterstital : MonoBehaviour
     public void SendFirebaseEvent(string name) => Report("analytics event " + name);
     public void SendFirebaseNotifications(bool on) => Report("notifications " + (on ? "on" : "off"));
     public void SendNotificationToUser() => Report("schedule notification");
-    public void NetworkChecked(bool reachable) => online = reachable;
+    public void NetworkChecked(bool reachable)
+    {
+        online = reachable;
+        Report("network " + (reachable ? "reachable" : "unreachable"));
+    }
 
     public void ShowVideo()
     {

@@ -1,0 +1,117 @@
+// Start and progress (J1-J5) and the sound switches (J33), from the splash through the managers' scene.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void FirstStartWritesDefaultsAndCountsStarts()
+        {
+            var p = new Play();
+            p.Do("wait 3");
+            Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.Equal(250, GeneralSettings.coins);
+            Assert.Equal(1, GeneralSettings.numberOfAppStarts);
+            Assert.Equal(new[] { 1, 0, 1, 1 }, new[] { 1, 2, 11, 31 }.Select(l => PlayerPrefs.GetInt("unlockedLevel" + l)));
+            Assert.Equal('0', GeneralSettings.scenesVersionFromNet);
+            Assert.Equal('0', GeneralSettings.crossPromoVersionFromNet);
+
+            p.Restart().Do("wait 3");
+            Assert.Equal(1, GeneralSettings.numberOfAppStarts);
+            PlayerPrefs.SetInt(GeneralSettings.isTutorialString, 1);
+            p.Restart().Do("wait 3");
+            Assert.Equal(2, GeneralSettings.numberOfAppStarts);
+        }
+
+        [Fact]
+        public void OfflineStartCannotReadTheVersions()
+        {
+            new Play(offline: true).Do("wait 3");
+            Assert.Equal('*', GeneralSettings.scenesVersionFromNet);
+            Assert.True(GeneralSettings.versionsFileDownloaded);
+        }
+
+        [Fact]
+        public void DebugModeUnlocksEverything()
+        {
+            var p = new Play(debug: true);
+            p.Do("wait 3");
+            Assert.All(Variables.isLevelUnlocked, v => Assert.Equal(1, v));
+            Assert.All(Variables.isWorldUnlocked, v => Assert.Equal(1, v));
+            var settings = GameObject.Find("GeneralSettings");
+            Assert.NotNull(settings.GetComponent<HUDFPS>());
+            Assert.NotNull(settings.GetComponent<MyLog>());
+
+            p.Restart().Do("wait 3");
+            Assert.Equal(10000, GeneralSettings.coins);
+        }
+
+        [Fact]
+        public void DebugCallsAreKeptAfterARestart()
+        {
+            var p = new Play();
+            p.Do("wait 3", "call GeneralSettings.UnlockLevel 12", "call GeneralSettings.SetCoins 777", "wait 1");
+            p.Restart().Do("wait 3");
+            Assert.Equal(Enumerable.Repeat(1, 13), Variables.isLevelUnlocked.Take(13));
+            Assert.Equal(0, Variables.isLevelUnlocked[13]);
+            Assert.Equal(new[] { 10, 3, 1, 1 }, GeneralSettings.numberOfUnlockedLevelsInWorld);
+            Assert.Equal(5, GeneralSettings.starsWonInLevel[12]);
+            Assert.Equal(777, GeneralSettings.coins);
+
+            p.Do("call GeneralSettings.ResetPlayerPrefs", "wait 1");
+            p.Restart().Do("wait 3");
+            Assert.Equal(250, GeneralSettings.coins);
+            Assert.Equal(0, Variables.isLevelUnlocked[1]);
+        }
+
+        [Fact]
+        public void PausesWriteAtMostFiveSessionLogsAndQuitSchedulesTheNotification()
+        {
+            var p = new Play();
+            p.Do("wait 3");
+            for (int i = 0; i < 8; i++) p.Do("pause", "resume");
+            var logs = Directory.GetFiles(Path.Combine(p.Options.Data, "persistent", "Logs"));
+            Assert.Equal(5, logs.Length);
+            Assert.Contains("SESSION STARTED", File.ReadAllText(logs[0]));
+
+            Assert.Contains("[Ads] schedule notification", p.Do("quit"));
+            Assert.Equal(1, PlayerPrefs.GetInt(GeneralSettings.showNotificationsString));
+        }
+
+        [Fact]
+        public void NetworkCheckTellsItsObservers()
+        {
+            var online = new Play();
+            online.Do("wait 3", "call Lanredor.Network.NetworkInformations.StartCheckInternetReachabilityCoroutine");
+            Assert.True(online.WaitFor("[Ads] network reachable"));
+            var offline = new Play(offline: true);
+            Assert.Contains("[Ads] network unreachable", offline.Do("wait 3", "call Lanredor.Network.NetworkInformations.StartCheckInternetReachabilityCoroutine"));
+        }
+
+        [Fact]
+        public void EverySoundRespectsItsSwitch()
+        {
+            new Play().Do("wait 3");
+            var sounds = SoundManager.Instance;
+            var image = new GameObject("switch").AddComponent<UnityEngine.UI.Image>();
+            sounds.SoundClickPlay();
+            sounds.BackgroundMusicPlay();
+            Assert.True(sounds.soundClick.isPlaying && sounds.soundBackgroundGameplay.isPlaying);
+
+            sounds.ToggleSound(image, null, null);
+            sounds.ToggleMusic(image, null, null);
+            sounds.soundClick.Stop();
+            sounds.SoundClickPlay();
+            sounds.SoundCorrectPlay();
+            sounds.BackgroundMusicPlay();
+            Assert.False(sounds.soundClick.isPlaying || sounds.soundCorrect.isPlaying || sounds.soundBackgroundGameplay.isPlaying);
+            Assert.Equal(0, PlayerPrefs.GetInt("soundOnOff"));
+            Assert.Equal(0, PlayerPrefs.GetInt("musicOnOff"));
+        }
+    }
+}
