@@ -38,6 +38,7 @@ namespace Player
         /// <summary>A fresh game: a fresh engine state over the data folder, the scenes registered, build index 0 loaded.</summary>
         public static void Start(Options options)
         {
+            FreshStatics();
             Options = options;
             Quit = false;
             Host.Print = s => Out(s);
@@ -45,6 +46,18 @@ namespace Player
             Host.CdnFolder = options.Offline ? null : options.Cdn;
             Scenes.Register();
             Host.Start(0);
+        }
+
+        static List<(FieldInfo field, object value)> initialStatics;
+
+        /// <summary>The game's static fields back at their values of a new process, as a new start of the app has them.</summary>
+        static void FreshStatics()
+        {
+            object Copy(object v) => v is Array a ? a.Clone() : v is System.Collections.IList l && v.GetType().IsGenericType ? Activator.CreateInstance(v.GetType(), l) : v;
+            initialStatics ??= typeof(GameControllerBaseClass).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, Copy(f.GetValue(null)))).ToList();
+            foreach (var (field, value) in initialStatics) field.SetValue(null, Copy(value));
         }
 
         public static void Run(IEnumerable<string> lines)

@@ -85,7 +85,7 @@ namespace UnityEngine
         static readonly Dictionary<int, string> names = new Dictionary<int, string>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly List<(string kind, string key, bool value, float time, string function)> clipEvents = new List<(string, string, bool, float, string)>();
-        readonly List<(float at, string function)> due = new List<(float, string)>();
+        readonly List<(float at, string function, string key)> due = new List<(float, string, string)>();
         /// <summary>Host: each state's clip length in seconds (1 when not set) and the state played when enabled.</summary>
         public readonly Dictionary<string, float> StateLengths = new Dictionary<string, float>();
         public string DefaultState = "Idle";
@@ -116,6 +116,7 @@ namespace UnityEngine
         {
             if (GetBool(name) == value) return;
             bools[name] = value;
+            due.RemoveAll(d => d.key == name); // turned back before its clip ended: that clip's events are dropped
             Fire("param", name, value);
         }
         public void SetTrigger(string name) => Fire("param", Short(name), true);
@@ -134,7 +135,7 @@ namespace UnityEngine
         void Fire(string kind, string key, bool value)
         {
             foreach (var e in clipEvents.Where(e => e.kind == kind && e.key == key && e.value == value))
-                due.Add((Time.time + e.time, e.function));
+                due.Add((Time.time + e.time, e.function, key));
         }
         void OnEnable()
         {
@@ -273,15 +274,16 @@ namespace UnityEngine
         internal static void Reset() => loaded.Clear();
     }
 
-    /// <summary>Downloads by URL from the host's download folder: the URL's last path segment names the file.</summary>
+    /// <summary>Downloads by URL from the host's download folder: the URL's last path segment names the file; it takes ten frames.</summary>
     public class WWW : IDisposable
     {
+        readonly int started = Time.frameCount;
         public string url { get; }
         public string error { get; }
         public byte[] bytes { get; } = new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
-        public bool isDone => true;
-        public float progress => 1;
+        public bool isDone => progress >= 1;
+        public float progress => Math.Min(1, (Time.frameCount - started) / 10f);
         public WWW(string url)
         {
             this.url = url;
