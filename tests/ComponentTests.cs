@@ -12,10 +12,8 @@ using Xunit;
 
 namespace Tests
 {
-    public class ComponentTests : IDisposable
+    public class ComponentTests
     {
-        public void Dispose() => GeneralSettings.showSplash = true;
-
         const string LoadSandbox = "call UnityEngine.SceneManagement.SceneManager.LoadScene Sandbox";
 
         static Play Sandbox()

@@ -11,14 +11,6 @@ namespace Tests
 {
     public class MenuTests
     {
-        public MenuTests() // statics that a real process starts afresh
-        {
-            GeneralSettings.showSplash = true;
-            GeneralSettings.crossPromoQuitMenuActive = Variables.sugestOtherGames = false;
-            GeneralSettings.chosenCrossPromoGames = null;
-            GeneralSettings.gamesInSession = 0;
-        }
-
         /// <summary>A later start (the tutorial played at the first): the logo once the cross promotion's check, which
         /// waits up to 4 s for the network, is over.</summary>
         static Play Started(bool offline = false)
