@@ -17,7 +17,6 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
         public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
     }
@@ -45,11 +44,9 @@ namespace UnityEngine
     public class AudioSource : Playing
     {
         public AudioClip clip;
-        public float volume = 1;
         public bool loop, mute, playOnAwake;
         internal override float Length => clip ? clip.length : 0;
         internal override bool Looping => loop;
-        public void PlayOneShot(AudioClip shot) { clip = shot; Play(); }
     }
 
     public class ParticleSystem : Playing
@@ -75,8 +72,6 @@ namespace UnityEngine
         internal string stateName;
         public float normalizedTime { get; internal set; }
         public float length { get; internal set; }
-        public int shortNameHash => Animator.StringToHash(stateName);
-        public int fullPathHash => Animator.StringToHash("Base Layer." + stateName);
         public bool IsName(string name) => name == stateName || name == "Base Layer." + stateName;
     }
 
@@ -269,7 +264,6 @@ namespace UnityEngine
             return new TextAsset(name) { name = name };
         }
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
-        public string[] GetAllAssetNames() => prefab != null ? new[] { Path.GetFileNameWithoutExtension(name) } : assetNames.ToArray();
         public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(name); destroyed = true; }
         internal static void Reset() => loaded.Clear();
     }

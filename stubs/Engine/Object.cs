@@ -146,7 +146,6 @@ namespace UnityEngine
             return Host.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag) => Host.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
 
@@ -194,7 +193,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) => Host.Invoke(this, methodName, time);
         public void CancelInvoke() => Host.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }

@@ -77,7 +77,7 @@ namespace UnityEngine
 
     public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
@@ -112,7 +112,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Log);
-        public static void LogWarning(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Warning);
         public static void Log(object message, Object context) => Log(message);
         public static void LogError(object message, Object context) => LogError(message);
         public static void LogError(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Error);
@@ -137,7 +136,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { values[key] = value.ToString(CultureInfo.InvariantCulture); Save(); }
         public static void SetFloat(string key, float value) { values[key] = value.ToString(CultureInfo.InvariantCulture); Save(); }
         public static void SetString(string key, string value) { values[key] = value; Save(); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void DeleteAll() { values.Clear(); Save(); }
         public static void Save() => File.WriteAllLines(FilePath, values.Select(p => p.Key + "\t" + Uri.EscapeDataString(p.Value ?? "")));
         /// <summary>Host: every key and value, for the Player's `prefs`.</summary>

@@ -13,7 +13,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Quaternion rotation = Quaternion.identity;
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
@@ -50,8 +49,6 @@ namespace UnityEngine
             if (wasActive != gameObject.activeInHierarchy) Host.ActivationChanged(gameObject, !wasActive);
         }
         public void SetAsFirstSibling() { if (parentTransform == null) return; parentTransform.children.Remove(this); parentTransform.children.Insert(0, this); }
-        public void SetAsLastSibling() { if (parentTransform == null) return; parentTransform.children.Remove(this); parentTransform.children.Add(this); }
-        public int GetSiblingIndex() => parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
 
         public Transform Find(string path)
         {
@@ -62,11 +59,6 @@ namespace UnityEngine
                 if (t == null) return null;
             }
             return t;
-        }
-        public bool IsChildOf(Transform other)
-        {
-            for (var t = this; t != null; t = t.parentTransform) if (t == other) return true;
-            return false;
         }
         internal void MoveFrom(Transform old)
         {

@@ -1,6 +1,6 @@
 // Stand-in for the game engine's UI and event system (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems):
-// graphics hold their values, buttons and toggles react to clicks, a scroll rect moves its content, a grid lays out
-// its children, events call their listeners; EngineHost.UIHost delivers a host's click or drag to an object.
+// graphics hold their values, buttons and toggles react to clicks, a scroll rect moves its content,
+// events call their listeners; EngineHost.UIHost delivers a host's click or drag to an object.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,17 +22,7 @@ namespace UnityEngine
     public sealed class Canvas : Behaviour { }
     public sealed class CanvasRenderer : Component { }
 
-    public sealed class CanvasGroup : Behaviour
-    {
-        public float alpha = 1;
-        public bool interactable = true, blocksRaycasts = true;
-        internal static bool Allow(Transform t, Func<CanvasGroup, bool> allows)
-        {
-            for (; t != null; t = t.parent)
-                foreach (var g in t.GetComponents<CanvasGroup>()) if (g.enabled && !allows(g)) return false;
-            return true;
-        }
-    }
+    public sealed class CanvasGroup : Behaviour { }
 }
 
 namespace UnityEngine.Events
@@ -162,7 +152,7 @@ namespace UnityEngine.UI
         public TextAnchor alignment;
         public float lineSpacing = 1;
         public bool resizeTextForBestFit;
-        public int resizeTextMinSize = 10, resizeTextMaxSize = 40;
+        public int resizeTextMaxSize = 40;
     }
 
     public class Image : MaskableGraphic
@@ -179,7 +169,6 @@ namespace UnityEngine.UI
 
     public class Shadow : UIBehaviour
     {
-        public Color effectColor = new Color(0, 0, 0, 0.5f);
         public Vector2 effectDistance = new Vector2(1, -1);
     }
 
@@ -188,7 +177,7 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public virtual bool IsInteractable() => interactable && CanvasGroup.Allow(transform, g => g.interactable);
+        public virtual bool IsInteractable() => interactable;
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -258,26 +247,11 @@ namespace UnityEngine.UI
     }
 
     [RequireComponent(typeof(RectTransform))]
-    public class GridLayoutGroup : UIBehaviour, ITicking
+    public class GridLayoutGroup : UIBehaviour
     {
         public RectOffset padding = new RectOffset();
         public Vector2 cellSize = new Vector2(100, 100);
         public Vector2 spacing;
-
-        void ITicking.Tick()
-        {
-            var area = ((RectTransform)transform).rect;
-            int columns = Mathf.Max(1, Mathf.FloorToInt((area.width - padding.left - padding.right + spacing.x + 0.001f) / (cellSize.x + spacing.x)));
-            int i = 0;
-            foreach (Transform child in transform)
-            {
-                if (!child.gameObject.activeSelf || !(child is RectTransform r)) continue;
-                r.sizeDelta = cellSize;
-                r.anchoredPosition = new Vector2(area.xMin + padding.left + i % columns * (cellSize.x + spacing.x) + cellSize.x * r.pivot.x,
-                    area.yMax - padding.top - i / columns * (cellSize.y + spacing.y) - cellSize.y * (1 - r.pivot.y));
-                i++;
-            }
-        }
     }
 }
 
@@ -290,7 +264,7 @@ namespace EngineHost
 
         static GameObject Target<T>(GameObject g)
         {
-            if (!g || !g.activeInHierarchy || !CanvasGroup.Allow(g.transform, c => c.blocksRaycasts)) return null;
+            if (!g || !g.activeInHierarchy) return null;
             for (var t = g.transform; t != null; t = t.parent) if (Handlers<T>(t.gameObject).Count > 0) return t.gameObject;
             return null;
         }
