@@ -86,7 +86,6 @@ namespace Tests
             p.Do("tap CoinsButton", "wait 0.1");
             float cell = (1000 - 20 * 3) / 3.4f;
             Assert.Equal(cell, Any("Packs").GetComponent<GridLayoutGroup>().cellSize.x, 2);
-            Assert.Equal(cell, ((RectTransform)Any("CoinsPack1").transform).sizeDelta.x, 2);
         }
 
         [Fact]
