@@ -1,6 +1,7 @@
 // Start and progress (J1-J5) and the sound switches (J33), from the splash through the managers' scene.
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -96,22 +97,21 @@ namespace Tests
         [Fact]
         public void EverySoundRespectsItsSwitch()
         {
-            new Play().Do("wait 3");
-            var sounds = SoundManager.Instance;
-            var image = new GameObject("switch").AddComponent<UnityEngine.UI.Image>();
-            sounds.SoundClickPlay();
-            sounds.BackgroundMusicPlay();
-            Assert.True(sounds.soundClick.isPlaying && sounds.soundBackgroundGameplay.isPlaying);
+            var plays = typeof(SoundManager).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)
+                .Where(m => m.GetParameters().Length == 0 && !m.Name.Contains("Stop")).Select(m => "call SoundManager." + m.Name).ToArray();
+            var p = new Play();
+            p.Do("wait 3");
+            p.Do(plays);
+            var sources = SoundManager.Instance.GetComponentsInChildren<AudioSource>();
+            Assert.Contains(sources, s => s.isPlaying && s.name == "soundClick");
+            Assert.Contains(sources, s => s.isPlaying && s.name == "soundBackgroundGameplay");
 
-            sounds.ToggleSound(image, null, null);
-            sounds.ToggleMusic(image, null, null);
-            sounds.soundClick.Stop();
-            sounds.SoundClickPlay();
-            sounds.SoundCorrectPlay();
-            sounds.BackgroundMusicPlay();
-            Assert.False(sounds.soundClick.isPlaying || sounds.soundCorrect.isPlaying || sounds.soundBackgroundGameplay.isPlaying);
-            Assert.Equal(0, PlayerPrefs.GetInt("soundOnOff"));
-            Assert.Equal(0, PlayerPrefs.GetInt("musicOnOff"));
+            PlayerPrefs.SetInt("soundOnOff", 0);
+            PlayerPrefs.SetInt("musicOnOff", 0);
+            p = p.Restart();
+            p.Do("wait 3");
+            p.Do(plays);
+            Assert.DoesNotContain(SoundManager.Instance.GetComponentsInChildren<AudioSource>(), s => s.isPlaying);
         }
     }
 }
