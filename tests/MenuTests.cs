@@ -292,5 +292,15 @@ namespace Tests
             Centered("Level1");
             Off("LeftArrow");
         }
+
+        [Fact]
+        public void TheArrowGoesToTheLastUnlockedLevelOfItsOwnWorld()
+        {
+            var p = Started();
+            p.Do("call GeneralSettings.UnlockLevel 12", "wait 7", Worlds, "wait 1", C("LoadWorld 1"), "wait 1");
+            for (int i = 0; i < 5; i++) { UIHost.Drag(Find("LevelsScroll"), new Vector2(-12, 0)); p.Do("wait 1.5"); }
+            p.Do("tap LeftArrow", "wait 1.5");
+            Centered("Level4"); // levels 11 to 13 unlocked, and 14 by the stars of 13
+        }
     }
 }

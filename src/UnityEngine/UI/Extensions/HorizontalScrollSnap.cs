@@ -454,7 +454,7 @@ namespace UnityEngine.UI.Extensions
 
             for (int i = 0; i <= elementsLevels.Length - 1; i++)
             {
-                if (Variables.isLevelUnlocked[i] == 1)
+                if (Variables.isLevelUnlocked[GeneralSettings.currentWorld * 10 + i] == 1)
                 {
                     lastUnlockedLevel = i;
                 }
