@@ -183,6 +183,17 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutTheCrossPromotionYesKeepsPlayingAndNoQuits()
+        {
+            var p = Started(offline: true);
+            Assert.Contains("FrameText: Do you want to keep playing?", p.Do(Worlds, "wait 1", "key Escape", "wait 2", "show"));
+            var o = p.Do("tap QuitYes", "wait 1", "show");
+            Assert.Contains("menu: WorldMenu", o);
+            Assert.DoesNotContain("[Quit]", o);
+            Assert.Contains("[Quit]", p.Do("key Escape", "wait 2", "tap QuitNo"));
+        }
+
+        [Fact]
         public void J15_CrossPromotionIsDownloadedCachedAndShownInTheChosenLanguage()
         {
             AndroidNativeFunctions.InstalledApps.Add("com.example.ho.amberfall");
