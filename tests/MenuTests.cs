@@ -183,17 +183,6 @@ namespace Tests
         }
 
         [Fact]
-        public void WithoutTheCrossPromotionYesKeepsPlayingAndNoQuits()
-        {
-            var p = Started(offline: true);
-            Assert.Contains("FrameText: Do you want to keep playing?", p.Do(Worlds, "wait 1", "key Escape", "wait 2", "show"));
-            var o = p.Do("tap QuitYes", "wait 1", "show");
-            Assert.Contains("menu: WorldMenu", o);
-            Assert.DoesNotContain("[Quit]", o);
-            Assert.Contains("[Quit]", p.Do("key Escape", "wait 2", "tap QuitNo"));
-        }
-
-        [Fact]
         public void J15_CrossPromotionIsDownloadedCachedAndShownInTheChosenLanguage()
         {
             AndroidNativeFunctions.InstalledApps.Add("com.example.ho.amberfall");
@@ -221,8 +210,12 @@ namespace Tests
             var p = Started(offline: true);
             Assert.False(Variables.isCrossPromoVisible);
             Assert.Equal("", Text("CrossPromoGameName"));
-            Assert.Contains("FrameText: Do you really want to quit?", p.Do(Worlds, "wait 1", "key Escape", "wait 1.5", "show"));
+            Assert.Contains("FrameText: Do you want to keep playing?", p.Do(Worlds, "wait 1", "key Escape", "wait 1.5", "show"));
             Off("CrossPromoMenu");
+            var o = p.Do("tap QuitYes", "wait 1", "show");
+            Assert.Contains("menu: WorldMenu", o);
+            Assert.DoesNotContain("[Quit]", o);
+            Assert.Contains("[Quit]", p.Do("key Escape", "wait 2", "tap QuitNo"));
         }
 
         [Fact]
@@ -288,8 +281,7 @@ namespace Tests
         {
             var p = Started();
             p.Do(C("LoadWorld 0"), "wait 1");
-            var scroll = Find("LevelsScroll");
-            void Swipe(float dx) { UIHost.Drag(scroll, new Vector2(dx, 0)); p.Do("wait 1.5"); }
+            void Swipe(float dx) => p.Do($"drag LevelsScroll {dx} 0", "wait 1.5");
             Swipe(-12);
             Centered("Level2");
             Swipe(-4);
@@ -309,7 +301,7 @@ namespace Tests
         {
             var p = Started();
             p.Do("call GeneralSettings.UnlockLevel 12", "wait 7", Worlds, "wait 1", C("LoadWorld 1"), "wait 1");
-            for (int i = 0; i < 5; i++) { UIHost.Drag(Find("LevelsScroll"), new Vector2(-12, 0)); p.Do("wait 1.5"); }
+            for (int i = 0; i < 5; i++) p.Do("drag LevelsScroll -12 0", "wait 1.5");
             p.Do("tap LeftArrow", "wait 1.5");
             Centered("Level4"); // levels 11 to 13 unlocked, and 14 by the stars of 13
         }

@@ -82,7 +82,7 @@ namespace Player
                     case "call": Call(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null); break;
                     case "tap": if (parts.Length == 3 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var x)) Touches.Tap(new Vector2(x, Float(parts[2]))); else Tap(string.Join(" ", parts.Skip(1))); break;
                     case "pinch": Touches.Pinch(parts[1] == "in"); break;
-                    case "drag": Touches.Drag(new Vector2(Float(parts[1]), Float(parts[2]))); break;
+                    case "drag": if (parts.Length == 4) DragUi(parts[1], new Vector2(Float(parts[2]), Float(parts[3]))); else Touches.Drag(new Vector2(Float(parts[1]), Float(parts[2]))); break;
                     case "key": Touches.Key((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true)); break;
                     case "pause": Host.Pause(true); Out("paused"); break;
                     case "resume": Host.Pause(false); Host.Step(); Out("resumed"); break;
@@ -155,6 +155,15 @@ namespace Player
             var collider = g.GetComponent<Collider2D>();
             var world = collider != null ? collider.bounds.center : g.transform.position;
             Touches.Tap(Camera.main.WorldToScreenPoint(world));
+        }
+
+        /// <summary>A swipe over a UI object: its drag handlers get the drag, as the event system gives them a finger's.</summary>
+        static void DragUi(string name, Vector2 delta)
+        {
+            var g = Host.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new ArgumentException("no active object " + name);
+            if (!UIHost.Drag(g, delta)) throw new ArgumentException(name + " takes no drag");
+            Out($"dragged {name} {delta.x:F0} {delta.y:F0}");
+            Host.Step();
         }
 
         static void Show()
