@@ -9,7 +9,8 @@ public static class Randomness
 
     public static float Rnd()
     {
-        return (float)random.NextDouble();
+        // 24 random bits: every float value is exact and below 1, where a rounded double could reach 1.
+        return random.Next(1 << 24) / (float)(1 << 24);
     }
 
     /// <summary>

@@ -125,6 +125,10 @@ namespace Tests
             Assert.StartsWith("1 ", label);
             Assert.All(label.Substring(2), c => Assert.InRange(c, '\uFE70', '\uFEFF'));
 
+            p = p.Restart();
+            p.Do("wait 7", Worlds, "wait 1");
+            Assert.All(Text("CallToActionText").Replace(" ", ""), c => Assert.InRange(c, '\uFE70', '\uFEFF'));
+
             p.Do(C("SettingsFromWorldsOrLevels"), "wait 1", "tap LanguageButton", "wait 1", C("SetLanguageInMenu _th"));
             var thai = Find("Language_th").GetComponentInChildren<Text>();
             Assert.Equal("ไทย", thai.text);

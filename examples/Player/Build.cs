@@ -69,7 +69,17 @@ namespace Player
             return a;
         }
 
-        public static Sprite Sprite(string name) => new Sprite { name = name, texture = new Texture2D(64, 64) };
+        /// <summary>The scene's camera, tagged "MainCamera", ten units in front of the picture.</summary>
+        public static GameObject MainCamera(float size = 5)
+        {
+            var camera = Go("Main Camera");
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0, 0, -10);
+            camera.Add<Camera>().orthographicSize = size;
+            return camera;
+        }
+
+        public static Sprite Sprite(string name) => new Sprite { name = name };
         public static AudioClip Clip(string name, float length = 1) => new AudioClip { name = name, length = length };
 
         /// <summary>The game's six normal fonts and their six Thai counterparts (blank placeholders).</summary>

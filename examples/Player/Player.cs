@@ -20,6 +20,7 @@ namespace Player
         public bool Debug;
         public string Cdn = FindUp("stubs/cdn");
         public string PingAddress = "127.0.0.1";
+        public string PackageName = "com.example.hiddenobjects";
 
         static string FindUp(string relative)
         {
@@ -44,6 +45,7 @@ namespace Player
             Host.Print = s => Out(s);
             Host.Reset(options.Data);
             Host.CdnFolder = options.Offline ? null : options.Cdn;
+            AndroidNativeFunctions.PackageName = options.PackageName;
             Scenes.Register();
             Host.Start(0);
         }
@@ -124,8 +126,7 @@ namespace Player
                 if (!method.IsStatic)
                     instance = Host.AllComponents(false).FirstOrDefault(c => type.IsInstanceOfType(c))
                         ?? throw new ArgumentException("no active " + type.Name);
-                var result = method.Invoke(instance, args);
-                if (result is System.Collections.IEnumerator e && instance is MonoBehaviour mb) mb.StartCoroutine(e);
+                method.Invoke(instance, args);
                 Out("called " + target + (arg == null ? "" : " " + arg));
                 Host.Step();
                 return;

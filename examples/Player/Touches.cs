@@ -38,8 +38,8 @@ namespace Player
 
         static Touch[] Pair(Vector2 c, float half, Vector2 delta, TouchPhase phase) => new[]
         {
-            new Touch { fingerId = 0, position = c - new Vector2(half, 0), deltaPosition = -delta, phase = phase },
-            new Touch { fingerId = 1, position = c + new Vector2(half, 0), deltaPosition = delta, phase = phase },
+            new Touch { position = c - new Vector2(half, 0), deltaPosition = -delta, phase = phase },
+            new Touch { position = c + new Vector2(half, 0), deltaPosition = delta, phase = phase },
         };
 
         /// <summary>One finger from the screen's centre, moved by (dx, dy) pixels over several frames.</summary>

@@ -7,7 +7,7 @@ public static class AndroidNativeFunctions
 {
     public class AppInfo { public string packageName; }
 
-    public static string PackageName = "com.example.hiddenobjects";
+    public static string PackageName;
     public static readonly HashSet<string> InstalledApps = new HashSet<string>();
     public static AndroidJavaObject currentActivity { get; } = new AndroidJavaClass("currentActivity");
 

@@ -17,16 +17,16 @@ namespace EngineHost
 
     public static class Host
     {
-        public const string KeptScene = "DontDestroyOnLoad";
+        const string KeptScene = "DontDestroyOnLoad";
         public static Action<string> Print = Console.WriteLine;
-        public static string DataFolder { get; private set; } = Path.Combine(Path.GetTempPath(), "game-data");
+        internal static string DataFolder { get; private set; } = Path.Combine(Path.GetTempPath(), "game-data");
         public static string CdnFolder;
-        public static readonly List<string> BuildScenes = new List<string>();
+        internal static readonly List<string> BuildScenes = new List<string>();
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
-        static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
+        static readonly List<Object> destroys = new List<Object>();
         static readonly List<Component> pendingWake = new List<Component>();
         static readonly List<(string name, bool additive, AsyncOperation op)> loads = new List<(string, bool, AsyncOperation)>();
         static int building;
@@ -38,7 +38,7 @@ namespace EngineHost
         {
             builders[name] = builder;
             while (BuildScenes.Count <= buildIndex) BuildScenes.Add(null);
-            if (buildIndex >= 0) BuildScenes[buildIndex] = name;
+            BuildScenes[buildIndex] = name;
         }
 
         /// <summary>Starts a fresh game: every object of the last run gone, time at zero, prefs read from the folder.</summary>
@@ -68,7 +68,7 @@ namespace EngineHost
             Time.Advance();
             foreach (var b in Behaviours().Where(b => !b.started).ToList())
                 if (b.isActiveAndEnabled && !b.started) { b.started = true; Call(b, "Start", null); }
-            foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled) Call(b, "Update", null);
+            foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled && b.started) Call(b, "Update", null);
             foreach (var co in coroutines.ToList()) if (!co.done && Ready(co)) Advance(co);
             coroutines.RemoveAll(c => c.done);
             foreach (var inv in invokes.Where(i => i.at <= Time.time).ToList())
@@ -78,7 +78,7 @@ namespace EngineHost
             }
             foreach (var c in AllComponents(false).OfType<ITicking>().ToList()) if (!(c is Behaviour b) || b.isActiveAndEnabled) c.Tick();
             foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled) Call(b, "LateUpdate", null);
-            foreach (var d in destroys.Where(d => d.at <= Time.time).ToList()) { destroys.Remove(d); DestroyNow(d.obj); }
+            foreach (var d in destroys.ToList()) { destroys.Remove(d); DestroyNow(d); }
             foreach (var l in loads.ToList())
             {
                 var op = l.op;
@@ -107,7 +107,6 @@ namespace EngineHost
         }
 
         // ---- scenes ----
-        internal static int SceneIndex(string name) => BuildScenes.IndexOf(name);
         internal static AsyncOperation QueueLoad(string name, bool additive, bool async)
         {
             if (name == null || !builders.ContainsKey(name))
@@ -133,7 +132,7 @@ namespace EngineHost
         }
 
         /// <summary>Runs a builder whose components wake (Awake, OnEnable) only once it has finished, as a loaded scene's do.</summary>
-        public static void Build(Action builder)
+        static void Build(Action builder)
         {
             building++;
             try { builder(); } finally { building--; }
@@ -164,7 +163,7 @@ namespace EngineHost
 
         // ---- objects ----
         internal static void AddRoot(GameObject g) => objects.Add(g);
-        public static IEnumerable<GameObject> Roots() => objects.Where(g => !g.destroyed && g.transform.parentTransform == null && g.sceneName != null).ToList();
+        internal static IEnumerable<GameObject> Roots() => objects.Where(g => !g.destroyed && g.transform.parentTransform == null && g.sceneName != null).ToList();
         public static IEnumerable<GameObject> AllObjects()
         {
             var list = new List<GameObject>();
@@ -175,7 +174,7 @@ namespace EngineHost
         public static IEnumerable<Component> AllComponents(bool includeInactive) =>
             AllObjects().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components.ToList()).Where(c => !c.destroyed);
         static IEnumerable<MonoBehaviour> Behaviours() => AllComponents(false).OfType<MonoBehaviour>();
-        public static GameObject ObjectOf(Object o) => o as GameObject ?? (o as Component)?.gameObject;
+        internal static GameObject ObjectOf(Object o) => o as GameObject ?? (o as Component)?.gameObject;
 
         internal static void Added(Component c)
         {
@@ -209,9 +208,9 @@ namespace EngineHost
             Call(b, enabled ? "OnEnable" : "OnDisable", null);
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
-            if (obj) destroys.Add((obj, Time.time + t));
+            if (obj) destroys.Add(obj);
         }
 
         internal static void DestroyNow(Object obj)
@@ -255,10 +254,10 @@ namespace EngineHost
             var map = new Dictionary<object, object>();
             GameObject Copy(GameObject o, Transform p)
             {
-                var g = new GameObject(o.name, o.transform is RectTransform) { tag = o.tag, layer = o.layer, active = o.active };
+                var g = new GameObject(o.name, o.transform is RectTransform) { tag = o.tag, active = o.active };
                 map[o] = g; map[o.transform] = g.transform;
                 g.transform.localPosition = o.transform.localPosition; g.transform.localScale = o.transform.localScale;
-                if (g.transform is RectTransform r && o.transform is RectTransform or) { r.sizeDelta = or.sizeDelta; r.pivot = or.pivot; r.anchorMin = or.anchorMin; r.anchorMax = or.anchorMax; }
+                if (g.transform is RectTransform r && o.transform is RectTransform or) r.sizeDelta = or.sizeDelta;
                 if (p != null) g.transform.SetParent(p, false);
                 foreach (var c in o.components.Skip(1).Where(c => !c.destroyed))
                 {
@@ -275,7 +274,6 @@ namespace EngineHost
             {
                 clone = Copy(source, parent);
                 clone.name = source.name + "(Clone)";
-                if (parent == null) clone.sceneName = ActiveScene;
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component c && !(c is Transform))
                     {
@@ -406,6 +404,6 @@ namespace EngineHost
         }
 
         internal static void Invoke(MonoBehaviour owner, string method, float time) => invokes.Add((owner, method, Time.time + time));
-        internal static void CancelInvoke(MonoBehaviour owner, string method) => invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
+        internal static void CancelInvoke(MonoBehaviour owner) => invokes.RemoveAll(i => i.owner == owner);
     }
 }

@@ -10,9 +10,9 @@ using EngineHost;
 
 namespace UnityEngine
 {
-    public class Texture : Object { public int width = 64, height = 64; }
-    public class Texture2D : Texture { public Texture2D(int width, int height) { this.width = width; this.height = height; } }
-    public class Sprite : Object { public Texture2D texture; }
+    public class Texture : Object { }
+    public class Texture2D : Texture { }
+    public class Sprite : Object { }
     public class Font : Object { }
     public class Material : Object
     {
@@ -44,26 +44,20 @@ namespace UnityEngine
     public class AudioSource : Playing
     {
         public AudioClip clip;
-        public bool loop, mute, playOnAwake;
+        public bool loop;
         internal override float Length => clip ? clip.length : 0;
         internal override bool Looping => loop;
     }
 
     public class ParticleSystem : Playing
     {
-        public float duration = 1;
-        public bool loop;
-        internal override float Length => duration;
-        internal override bool Looping => loop;
+        internal override float Length => 1;
         public void Play(bool withChildren) => Play();
     }
 
-    public class AnimationClip : Object { public float length = 1; }
-
     public class Animation : Playing
     {
-        public AnimationClip clip = new AnimationClip();
-        internal override float Length => clip.length;
+        internal override float Length => 1;
         public bool Play(string animation) { Play(); return true; }
     }
 
@@ -71,7 +65,6 @@ namespace UnityEngine
     {
         internal string stateName;
         public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
         public bool IsName(string name) => name == stateName || name == "Base Layer." + stateName;
     }
 
@@ -81,12 +74,8 @@ namespace UnityEngine
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly List<(string kind, string key, bool value, float time, string function)> clipEvents = new List<(string, string, bool, float, string)>();
         readonly List<(float at, string function, string key)> due = new List<(float, string, string)>();
-        /// <summary>Host: each state's clip length in seconds (1 when not set) and the state played when enabled.</summary>
-        public readonly Dictionary<string, float> StateLengths = new Dictionary<string, float>();
-        public string DefaultState = "Idle";
         string state = "Idle";
         float stateTime;
-        public float speed = 1;
 
         public static int StringToHash(string name)
         {
@@ -103,7 +92,6 @@ namespace UnityEngine
         /// <summary>Host: a clip event sent `time` seconds after the bool parameter turns to `value` (or the trigger is set).</summary>
         public void OnParameter(string parameter, bool value, float time, string function) => clipEvents.Add(("param", parameter, value, time, function));
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0) => Enter(Short(stateName), normalizedTime);
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0) =>
             Enter(names.TryGetValue(stateNameHash, out var n) ? Short(n) : stateNameHash.ToString(), normalizedTime);
         public bool GetBool(string name) => bools.TryGetValue(name, out var v) && v;
@@ -116,84 +104,72 @@ namespace UnityEngine
         }
         public void SetTrigger(string name) => Fire("param", Short(name), true);
         public void SetTrigger(int hash) => SetTrigger(names.TryGetValue(hash, out var n) ? n : hash.ToString());
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            new AnimatorStateInfo { stateName = state, length = Length(state), normalizedTime = stateTime / Length(state) };
+        /// <summary>Every state's clip lasts one second.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { stateName = state, normalizedTime = stateTime };
 
-        float Length(string s) => StateLengths.TryGetValue(s, out var l) ? l : 1;
         void Enter(string s, float normalizedTime)
         {
             state = s;
-            stateTime = normalizedTime * Length(s);
-            due.RemoveAll(d => true);
+            stateTime = normalizedTime;
+            due.Clear();
             Fire("state", s, true);
         }
         void Fire(string kind, string key, bool value)
         {
+            if (!isActiveAndEnabled) return; // an inactive animator plays nothing
             foreach (var e in clipEvents.Where(e => e.kind == kind && e.key == key && e.value == value))
                 due.Add((Time.time + e.time, e.function, key));
         }
         void OnEnable()
         {
-            state = DefaultState; stateTime = 0;
+            state = "Idle"; stateTime = 0;
             Fire("enable", null, true);
         }
         void OnDisable() => due.Clear();
         void ITicking.Tick()
         {
-            stateTime += Time.deltaTime * speed;
+            stateTime += Time.deltaTime;
             foreach (var d in due.Where(d => d.at <= Time.time + 1e-4f).ToList())
-            {
-                due.Remove(d);
-                gameObject.SendMessage(d.function);
-            }
+                if (due.Remove(d)) gameObject.SendMessage(d.function); // not when an earlier event disabled or replayed it
         }
     }
 
     public class Renderer : Component
     {
-        Material instance;
-        public Material sharedMaterial = new Material();
-        public bool enabled = true;
+        public readonly Material material = new Material();
         public string sortingLayerName = "Default";
         public int sortingOrder;
-        public Material material => instance ?? (instance = new Material { name = sharedMaterial.name + " (Instance)" });
     }
-    public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
     public class MeshRenderer : Renderer { }
 
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Vector3 origin;
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public bool orthographic = true;
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
         float UnitsPerPixel => 2 * orthographicSize / Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 p) =>
             new Vector3(transform.position.x + (p.x - Screen.width / 2f) * UnitsPerPixel, transform.position.y + (p.y - Screen.height / 2f) * UnitsPerPixel, transform.position.z + p.z);
         public Vector3 WorldToScreenPoint(Vector3 p) =>
             new Vector3(Screen.width / 2f + (p.x - transform.position.x) / UnitsPerPixel, Screen.height / 2f + (p.y - transform.position.y) / UnitsPerPixel, p.z - transform.position.z);
-        public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(p), Vector3.forward);
+        public Ray ScreenPointToRay(Vector3 p) => new Ray { origin = ScreenToWorldPoint(p) };
     }
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
         internal virtual Vector2 Size => Vector2.zero;
         public Bounds bounds
         {
             get
             {
                 var s = transform.lossyScale;
-                var c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0);
-                return new Bounds(c, new Vector3(Size.x * Math.Abs(s.x), Size.y * Math.Abs(s.y), 0));
+                return new Bounds(transform.position, new Vector3(Size.x * Math.Abs(s.x), Size.y * Math.Abs(s.y), 0));
             }
         }
-        public bool OverlapPoint(Vector2 point) => bounds.Contains(point);
     }
     public class BoxCollider2D : Collider2D
     {
@@ -204,9 +180,7 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public Transform transform => collider ? collider.transform : null;
-        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public static class Physics2D
@@ -216,22 +190,21 @@ namespace UnityEngine
         {
             var hits = Host.AllObjects().Select((g, i) => (g, i)).Where(p => p.g.activeInHierarchy)
                 .SelectMany(p => p.g.GetComponents<Collider2D>().Select(c => (c, p.i)))
-                .Where(p => p.c.enabled && p.c.OverlapPoint(origin))
+                .Where(p => p.c.enabled && p.c.bounds.Contains(origin))
                 .OrderBy(p => p.c.transform.position.z).ThenByDescending(p => p.i);
             var hit = hits.FirstOrDefault();
-            return new RaycastHit2D { collider = hit.c, point = origin };
+            return new RaycastHit2D { collider = hit.c };
         }
     }
 
     public static class Resources
     {
         /// <summary>Reads a text file from the Resources folder shipped beside the game's binaries.</summary>
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path, Type type)
+        public static T Load<T>(string path) where T : Object
         {
             var dir = Path.Combine(AppContext.BaseDirectory, "Resources", Path.GetDirectoryName(path) ?? "");
             var file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
-            return file == null || type != typeof(TextAsset) ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+            return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } as T;
         }
     }
 
@@ -258,12 +231,8 @@ namespace UnityEngine
         public Object LoadAsset(string name, Type type)
         {
             if (prefab != null && Path.GetFileNameWithoutExtension(this.name) == name) return Host.BuildPrefab(prefab);
-            if (!assetNames.Contains(name)) return null;
-            if (type == typeof(Texture2D)) return new Texture2D(64, 64) { name = name };
-            if (type == typeof(Sprite)) return new Sprite { name = name };
-            return new TextAsset(name) { name = name };
+            return assetNames.Contains(name) && type == typeof(Texture2D) ? new Texture2D { name = name } : null;
         }
-        public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
         public void Unload(bool unloadAllLoadedObjects) { loaded.Remove(name); destroyed = true; }
         internal static void Reset() => loaded.Clear();
     }
@@ -272,7 +241,6 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         readonly int started = Time.frameCount;
-        public string url { get; }
         public string error { get; }
         public byte[] bytes { get; } = new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(bytes);
@@ -280,7 +248,6 @@ namespace UnityEngine
         public float progress => Math.Min(1, (Time.frameCount - started) / 10f);
         public WWW(string url)
         {
-            this.url = url;
             var file = Host.CdnFolder == null ? null : Path.Combine(Host.CdnFolder, Uri.UnescapeDataString(url.Split('?')[0].TrimEnd('/').Split('/').Last()));
             if (Host.CdnFolder == null) error = "Cannot resolve destination host";
             else if (!File.Exists(file)) error = "404 Not Found";
@@ -314,9 +281,7 @@ namespace UnityEngine
         protected void Report(string member, object[] args) => Host.Print("[Android] " + className + "." + member + "(" + string.Join(", ", args.Select(a => a is AndroidJavaObject j ? j.className : a)) + ")");
         public void Call(string method, params object[] args) => Report(method, args);
         public T Call<T>(string method, params object[] args) { Report(method, args); return Default<T>(); }
-        public void CallStatic(string method, params object[] args) => Report(method, args);
         public T CallStatic<T>(string method, params object[] args) { Report(method, args); return Default<T>(); }
-        public T Get<T>(string field) { Report(field, new object[0]); return Default<T>(); }
         public T GetStatic<T>(string field) { Report(field, new object[0]); return typeof(T) == typeof(string) ? (T)(object)field : Default<T>(); }
         static T Default<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(typeof(T).Name) : default;
         public void Dispose() { }

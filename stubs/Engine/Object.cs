@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using EngineHost;
 
 namespace UnityEngine
@@ -26,21 +25,13 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
 
         public static T Instantiate<T>(T original) where T : Object => (T)Host.Clone(original, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Host.Clone(original, parent);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             var clone = (T)Host.Clone(original, null);
             Host.ObjectOf(clone).transform.position = position;
             return clone;
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var clone = (T)Host.Clone(original, parent);
-            Host.ObjectOf(clone).transform.position = position;
-            return clone;
-        }
-        public static void Destroy(Object obj) => Host.Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Host.Destroy(obj, t);
+        public static void Destroy(Object obj) => Host.Destroy(obj);
         public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) => Host.KeepOnLoad(obj);
         public static T FindObjectOfType<T>() where T : Object => Host.AllComponents(false).OfType<T>().FirstOrDefault();
@@ -52,10 +43,8 @@ namespace UnityEngine
         internal bool active = true;
         internal string sceneName;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; internal set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -75,7 +64,6 @@ namespace UnityEngine
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public SceneManagement.Scene scene => new SceneManagement.Scene(transform.root.gameObject.sceneName);
-        public bool CompareTag(string t) => tag == t;
 
         public Component AddComponent(Type type)
         {
@@ -111,11 +99,6 @@ namespace UnityEngine
             list.AddRange(GetComponents<T>());
             foreach (var child in transform.children.ToArray()) child.gameObject.Collect(list, includeInactive);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default;
-        }
 
         public void SetActive(bool value)
         {
@@ -134,17 +117,7 @@ namespace UnityEngine
             if (!found) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                var parts = name.TrimStart('/').Split('/');
-                var root = Host.Roots().FirstOrDefault(g => g.name == parts[0] && g.activeInHierarchy);
-                var t = root?.transform.Find(string.Join("/", parts.Skip(1)));
-                return parts.Length == 1 ? root : t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-            }
-            return Host.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
+        public static GameObject Find(string name) => Host.AllObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         public static GameObject FindGameObjectWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
         public static GameObject[] FindGameObjectsWithTag(string tag) => Host.AllObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
     }
@@ -153,15 +126,11 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public bool CompareTag(string t) => gameObject.tag == t;
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
@@ -187,12 +156,9 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public Coroutine StartCoroutine(string methodName) => Host.StartCoroutine(this, (IEnumerator)Host.Method(GetType(), methodName, 0).Invoke(this, null));
         public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(c => c.Top == routine);
-        public void StopCoroutine(string methodName) => Host.StopCoroutines(c => c.owner == this && c.method == methodName);
         public void StopAllCoroutines() => Host.StopCoroutines(c => c.owner == this);
         public void Invoke(string methodName, float time) => Host.Invoke(this, methodName, time);
-        public void CancelInvoke() => Host.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
+        public void CancelInvoke() => Host.CancelInvoke(this);
     }
 
     public class YieldInstruction { }
@@ -204,9 +170,8 @@ namespace UnityEngine
         internal object waitingFor;
         internal float resumeAt;
         internal bool done;
-        internal string method;
         internal IEnumerator Top => stack.Count > 0 ? stack.Peek() : null;
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); method = routine?.GetType().Name; }
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
     }
 
     public class WaitForSeconds : YieldInstruction
@@ -214,8 +179,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class AsyncOperation : YieldInstruction
     {
@@ -235,11 +198,8 @@ namespace UnityEngine
     public class ExecuteInEditMode : Attribute { }
     public class Header : Attribute { public Header(string header) { } }
     public class Tooltip : Attribute { public Tooltip(string tooltip) { } }
-    public class Range : Attribute { public Range(float min, float max) { } }
-    public class TextArea : Attribute { public TextArea() { } public TextArea(int minLines, int maxLines) { } }
-    public class Space : Attribute { public Space() { } public Space(float height) { } }
-    public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    public class CreateAssetMenu : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    public class CreateAssetMenu : Attribute { }
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject, new() => new T { name = typeof(T).Name };

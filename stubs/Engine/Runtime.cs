@@ -22,12 +22,11 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+    public enum KeyCode { Escape = 27, UpArrow = 273, DownArrow = 274 }
 
     public static class Input
     {
@@ -51,8 +50,8 @@ namespace UnityEngine
             if (pressed && held.Add(key)) down.Add(key);
             if (!pressed && held.Remove(key)) up.Add(key);
         }
-        /// <summary>Host: the left button's state and position for the next frame.</summary>
-        public static void SetMouse(Vector2 position, bool pressed)
+        /// <summary>The left button's state and position for the next frame.</summary>
+        static void SetMouse(Vector2 position, bool pressed)
         {
             mousePosition = position;
             if (pressed && !mouse[0]) mouseDown[0] = true;
@@ -75,7 +74,7 @@ namespace UnityEngine
         internal static void Reset() { held.Clear(); EndFrame(); touches = new Touch[0]; mouse[0] = false; mousePosition = Vector3.zero; }
     }
 
-    public class UnityException : Exception { public UnityException(string message) : base(message) { } }
+    public class UnityException : Exception { }
 
     public static class SleepTimeout { public const int NeverSleep = -1; }
 
@@ -88,7 +87,7 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Log, Exception }
 
     public static class Application
     {
@@ -151,7 +150,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name { get; }
         internal Scene(string name) { this.name = name; }
-        public int buildIndex => Host.SceneIndex(name);
     }
 
     public static class SceneManager

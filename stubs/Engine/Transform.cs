@@ -1,5 +1,5 @@
 // Stand-in for the game engine's Transform and RectTransform: the hierarchy, positions as parent position plus
-// local position, and the rect of UI objects (anchored position and size around a pivot).
+// local position, and the rect of UI objects (anchored position and size around its centre).
 using System.Collections;
 using System.Collections.Generic;
 using EngineHost;
@@ -32,8 +32,7 @@ namespace UnityEngine
                 return new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
             }
         }
-        public void Translate(Vector3 translation) => localPosition += translation;
-        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void Translate(float x, float y, float z) => localPosition += new Vector3(x, y, z);
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -73,24 +72,21 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 anchoredPosition
         {
             get => new Vector2(localPosition.x, localPosition.y);
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-        public Rect rect => new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y);
+        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
         public Vector2 offsetMin
         {
-            get => anchoredPosition - new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y);
-            set { var max = offsetMax; sizeDelta = max - value; anchoredPosition = value + new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
+            get => anchoredPosition - sizeDelta / 2;
+            set { var max = offsetMax; sizeDelta = max - value; anchoredPosition = value + sizeDelta / 2; }
         }
         public Vector2 offsetMax
         {
-            get => anchoredPosition + new Vector2(sizeDelta.x * (1 - pivot.x), sizeDelta.y * (1 - pivot.y));
-            set { var min = offsetMin; sizeDelta = value - min; anchoredPosition = min + new Vector2(sizeDelta.x * pivot.x, sizeDelta.y * pivot.y); }
+            get => anchoredPosition + sizeDelta / 2;
+            set { var min = offsetMin; sizeDelta = value - min; anchoredPosition = min + sizeDelta / 2; }
         }
     }
 }

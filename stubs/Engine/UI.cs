@@ -1,5 +1,5 @@
 // Stand-in for the game engine's UI and event system (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems):
-// graphics hold their values, buttons and toggles react to clicks, a scroll rect moves its content,
+// graphics hold their values, buttons react to clicks, a scroll rect moves its content,
 // events call their listeners; EngineHost.UIHost delivers a host's click or drag to an object.
 using System;
 using System.Collections.Generic;
@@ -14,10 +14,10 @@ using UnityEngine.UI;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperRight }
 
     [Serializable]
-    public class RectOffset { public int left, right, top, bottom; }
+    public class RectOffset { public int left, right; }
 
     public sealed class Canvas : Behaviour { }
     public sealed class CanvasRenderer : Component { }
@@ -28,7 +28,6 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public class PersistentCall { public Object target; public string method; public object[] arguments; }
@@ -72,32 +71,22 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(arg0);
-            foreach (UnityAction<T0> c in calls.ToList()) c(arg0);
-        }
+        public void Invoke(T0 arg0) => InvokePersistent(arg0);
     }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
+    public class BaseEventData { }
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position, delta, pressPosition;
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public Vector2 position;
     }
 
     public abstract class UIBehaviour : MonoBehaviour
@@ -113,22 +102,18 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
     }
 
-    public enum EventTriggerType { PointerClick, Drag, BeginDrag, EndDrag }
+    public enum EventTriggerType { PointerClick }
 
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler
     {
         [Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
         [Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
 
         public List<Entry> triggers = new List<Entry>();
-        void Execute(EventTriggerType id, BaseEventData eventData)
+        public virtual void OnPointerClick(PointerEventData eventData)
         {
-            foreach (var e in triggers.ToList()) if (e.eventID == id) e.callback.Invoke(eventData);
+            foreach (var e in triggers.ToList()) if (e.eventID == EventTriggerType.PointerClick) e.callback.Invoke(eventData);
         }
-        public virtual void OnPointerClick(PointerEventData eventData) => Execute(EventTriggerType.PointerClick, eventData);
-        public virtual void OnBeginDrag(PointerEventData eventData) => Execute(EventTriggerType.BeginDrag, eventData);
-        public virtual void OnDrag(PointerEventData eventData) => Execute(EventTriggerType.Drag, eventData);
-        public virtual void OnEndDrag(PointerEventData eventData) => Execute(EventTriggerType.EndDrag, eventData);
     }
 }
 
@@ -141,9 +126,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         string content = "";
         public string text { get => content; set => content = value ?? ""; }
@@ -155,14 +138,14 @@ namespace UnityEngine.UI
         public int resizeTextMaxSize = 40;
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         float fill = 1;
         public Sprite sprite;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
     }
@@ -191,21 +174,9 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-
-        bool on;
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        public bool isOn
-        {
-            get => on;
-            set { if (on == value) return; on = value; onValueChanged.Invoke(value); }
-        }
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && IsInteractable()) isOn = !isOn;
-        }
+        public bool isOn;
     }
 
     [RequireComponent(typeof(RectTransform))]
@@ -282,7 +253,7 @@ namespace EngineHost
             var handlers = Handlers<IPointerClickHandler>(target);
             system.SetSelectedGameObject(Handlers<Selectable>(target).Count > 0 ? target : null);
             if (!handlers.Any(h => !(h is Selectable s) || s.IsInteractable())) return false;
-            var data = new PointerEventData(system);
+            var data = new PointerEventData();
             foreach (var h in handlers) Send(() => h.OnPointerClick(data));
             return true;
         }
@@ -292,10 +263,10 @@ namespace EngineHost
             var system = EventSystem.current;
             var target = Target<IDragHandler>(g);
             if (system == null || target == null) return false;
-            var data = new PointerEventData(system);
+            var data = new PointerEventData();
             foreach (var h in Handlers<IBeginDragHandler>(target)) Send(() => h.OnBeginDrag(data));
             foreach (var h in Handlers<IDragHandler>(target)) Send(() => h.OnDrag(data));
-            data.position = data.delta = delta;
+            data.position = delta;
             foreach (var h in Handlers<IDragHandler>(target)) Send(() => h.OnDrag(data));
             foreach (var h in Handlers<IEndDragHandler>(target)) Send(() => h.OnEndDrag(data));
             return true;

@@ -1,9 +1,7 @@
 // The "Loading" and "Level" scenes and the SceneHolderN prefabs served as asset bundles.
 using System.Linq;
-using EngineHost;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using static Player.Build;
 
 namespace Player
@@ -33,21 +31,9 @@ namespace Player
             return (g, TextX(name + "Text1", g.transform), TextX(name + "Text2", g.transform));
         }
 
-        /// <summary>A menu that closes by its animator: `closed` is the clip event sent when IsOpen turns false.</summary>
-        static GameObject MenuUi(string name, Transform parent, bool active, string closed = "ResetObject", params string[] events)
-        {
-            var g = Ui(name, parent, active, 1080, 1920);
-            g.Animator(events.Append("bool:IsOpen!@0.5=" + closed).ToArray());
-            g.Add<Menu>();
-            return g;
-        }
-
         static void Level()
         {
-            var camera = Go("Main Camera");
-            camera.tag = "MainCamera";
-            camera.transform.position = new Vector3(0, 0, -10);
-            camera.Add<Camera>().orthographicSize = 5.1f;
+            var camera = MainCamera(5.1f);
             var gc = Go("GameController").Add<GameControllerBaseClass>();
             var texts = Go("LevelsMenuTexts").Add<LevelsMenuTexts>();
             Go("EventSystem").Add<EventSystem>();
@@ -60,15 +46,8 @@ namespace Player
             Image("Frame", c);
 
             var play = MenuUi("GameplayMenu", c, false);
-            var items = Ui("Items", play.transform).transform;
-            GameObject Item(int i)
-            {
-                var holder = Ui("Item" + i + "AnimHolder", Ui("Item" + i, items).transform);
-                holder.Add<Animation>();
-                TextX("Item" + i + "Text", Ui("Item" + i + "Frame", holder.transform).transform);
-                return holder;
-            }
-            gc.items = new Items { item1AnimHolder = Item(1), item2AnimHolder = Item(2), item3AnimHolder = Item(3) };
+            var items = ItemHolders(play.transform);
+            gc.items = new Items { item1AnimHolder = items[0], item2AnimHolder = items[1], item3AnimHolder = items[2] };
             Button("PauseButton", play.transform, gc.PauseGame);
             var hintButton = Button("HintButton", play.transform, gc.Hint);
             Ui("HintPulse", hintButton.transform).Add<Animation>();
@@ -79,46 +58,8 @@ namespace Player
             lostCoins.Add<BuyCoinsAnimEvent>().buyCoinsAnimator = lostCoins.Animator("LoseCoins@1=PlayEmptyState");
             gc.timeText = TextX("TimeText", play.transform, "00:00");
 
-            var highScore = MenuUi("HighScoreMenu", c, false, "ResetObject", "bool:IsOpen@1=FinishHolderInHighScoreMenu");
-            var hs = highScore.Add<HighScoreMenu>();
-            GameObject Card<T>(string name, System.Action<T> link, params string[] events) where T : Component
-            {
-                var g = Ui(name, highScore.transform, false);
-                g.Animator(events);
-                link(g.Add<T>());
-                return g;
-            }
-            const string sound = "enable@0.1=ShowFinishMenuCardSound";
-            hs.highScoreAnimHolder = Card<ShowPointsWonCardAnimEvent>("HighScoreHolder", e => e.highScoreScript = hs, "enable@1=PlayPointsWon");
-            texts.highScore = TextX("HighScoreText", hs.highScoreAnimHolder.transform);
-            hs.pointsWonAnimHolder = Card<ShowCoinsRewardAnimEvent>("PointsWonHolder", e => e.highScoreScript = hs, sound, "enable@1=PlayCoinsReward");
-            hs.pointsWonText = texts.pointsWon = TextX("PointsWonText", hs.pointsWonAnimHolder.transform);
-            hs.coinsRewardAnimHolder = Card<ShowStarsInfoAnimEvent>("CoinsRewardHolder", e => e.highScoreScript = hs, sound, "enable@1=PlayStarsInfo");
-            texts.coinsReward = TextX("CoinsRewardText", hs.coinsRewardAnimHolder.transform);
-            var starsCard = hs.starsInfoAnimHolder = Card<FillingTheStarsAnimEvent>("StarsInfoHolder", e => e.highScoreScript = hs, sound, "enable@1=FillTheStars");
-            hs.finishStars = Image("FinishStars", starsCard.transform);
-            var stars = Enumerable.Range(1, 5).Select(i => Ui("BigStar" + i, starsCard.transform, false).Add<Animation>()).ToArray();
-            hs.bigStars = new BigStars { finishBigStar1 = stars[0].gameObject, finishBigStar2 = stars[1].gameObject, finishBigStar3 = stars[2].gameObject, finishBigStar4 = stars[3].gameObject, finishBigStar5 = stars[4].gameObject };
-            hs.bigStarsAnims = new BigStarsAnimations { bigStar1AnimationHolder = stars[0], bigStar2AnimationHolder = stars[1], bigStar3AnimationHolder = stars[2], bigStar4AnimationHolder = stars[3], bigStar5AnimationHolder = stars[4] };
-            texts.pts = TextX("PtsText", starsCard.transform);
-            var nextCard = hs.nextStarsAnimHolder = Card<ShowContinueButtonAnimEvent>("NextStarHolder", e => e.highScoreScript = hs, sound, "enable@0.5=PlayStarParticles", "enable@0.6=WinStarSound", "enable@1=ShowContinueButton");
-            hs.pointsToNextStarFinish = texts.pointsToNextStar = TextX("PointsToNextStarText", nextCard.transform);
-            var starInfo = nextCard.Add<ShowNextStarInfoAnimEvent>();
-            starInfo.highScoreScript = hs;
-            starInfo.numberOfStars = Label("NumberOfStarsText", nextCard.transform);
-            foreach (var field in typeof(ShowNextStarInfoAnimEvent).GetFields().Where(f => f.FieldType == typeof(ParticleSystem)))
-                field.SetValue(starInfo, Go(field.Name, nextCard.transform).Add<ParticleSystem>());
-            hs.btnContinue = Button("ContinueButton", highScore.transform, hs.ContinueBtn, false).gameObject;
-            texts.continueBtn = TextX("ContinueText", hs.btnContinue.transform);
-
-            var pause = MenuUi("PauseMenu", c, false);
-            var pauseMenu = pause.Add<PauseMenu>();
-            (pauseMenu.buttonOn, pauseMenu.buttonOff) = (Sprite("On"), Sprite("Off"));
-            texts.pauseMenuTitle = TextX("PauseTitle", pause.transform);
-            texts.resumeBtn = TextX("ResumeText", Button("ResumeButton", pause.transform, gc.ResumeGame).transform);
-            texts.quitBtn = TextX("QuitText", Button("QuitButton", pause.transform, pauseMenu.QuitButton).transform);
-            pauseMenu.pauseMusicButton = Button("MusicButton", pause.transform, pauseMenu.BackgroundMusicButton).GetComponent<Image>();
-            pauseMenu.pauseSoundButton = Button("SoundButton", pause.transform, pauseMenu.ClickSoundButton).GetComponent<Image>();
+            var hs = HighScore(c, texts);
+            var pause = PauseUi(c, texts, gc.ResumeGame);
 
             var penalty = MenuUi("PenaltyPauseMenu", c, false);
             var penaltyMenu = penalty.Add<PenaltyPauseMenu>();
@@ -146,17 +87,7 @@ namespace Player
             no.onClick.AddPersistentListener(gc, "ShowVideo", false);
             texts.videoNo = TextX("VideoNoText", no.transform);
 
-            var wrongAnswers = Ui("WrongAnswers", c);
-            var pool = wrongAnswers.Add<WrongAnswerObjectPooler>();
-            pool.canvas = wrongAnswers.Add<Canvas>();
-            pool.pooledAmount = 5;
-            pool.pooledObject = Host.BuildPrefab(() =>
-            {
-                var marker = Image("WrongAnswer", null).gameObject;
-                marker.tag = "WrongAnswer";
-                marker.Add<DestroyWrongAnswer>();
-                return marker;
-            });
+            WrongAnswerPool(Ui("WrongAnswers", c)).pooledAmount = 5;
 
             var bingo = Ui("Bingo", c);
             var bingoAnimation = Ui("BingoAnimation", bingo.transform);
@@ -165,12 +96,7 @@ namespace Player
             Label("BingoMultiplierText", bingoAnimation.transform);
             gc.bingos = new Bingo { bingo = bingo };
 
-            var hint = Ui("Hint", c, false);
-            hint.tag = "Hint";
-            hint.Add<DestroyHint>();
-            hint.Add<HintAnimEvent>();
-            hint.Animator("enable@0.1=HintSound");
-            gc.hints = new Hint { btnHint = hintButton, hint = hint, lostCoinsAnimator = lostCoins.GetComponent<Animator>() };
+            gc.hints = new Hint { btnHint = hintButton, hint = HintUi(c), lostCoinsAnimator = lostCoins.GetComponent<Animator>() };
 
             var character = MenuUi("CharacterMenu", c, true, "Start"); // closed: Start again, past the sentences, opens HolderReady
             var characterController = character.Add<LevelCharacterController>();
@@ -186,7 +112,7 @@ namespace Player
 
             gc.menuManager = manager;
             gc.scripts = new Scripts { highScoreScript = hs, penaltyPauseMenuScript = penaltyMenu, cameraZoomScript = camera.Add<CameraZoom>() };
-            gc.menus = new Menus { gamePlay = play, highScore = highScore, pause = pause, penaltyPause = penalty, holdReady = ready, videoForCoins = video, inApp = inApp, character = character };
+            gc.menus = new Menus { gamePlay = play, highScore = hs.gameObject, pause = pause, penaltyPause = penalty, holdReady = ready, videoForCoins = video, inApp = inApp, character = character };
         }
 
         /// <summary>The hidden objects of every scene holder: object names, their keys (lower case) and words.</summary>

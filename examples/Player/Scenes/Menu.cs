@@ -306,9 +306,7 @@ namespace Player
             TextX("Text", coinsWin.transform);
 
             Go("EventSystem").Add<UnityEngine.EventSystems.EventSystem>();
-            var camera = Go("Main Camera");
-            camera.tag = "MainCamera";
-            camera.Add<Camera>();
+            MainCamera();
         }
     }
 }

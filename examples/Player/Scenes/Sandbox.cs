@@ -6,7 +6,6 @@ using Lanredor.Sandbox;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using static Player.Build;
 
 namespace Player
@@ -23,10 +22,7 @@ namespace Player
 
             GameEvent alive = Event("OnPlayerAlive"), damaged = Event("OnPlayerDamaged"), dead = Event("OnPlayerDead"), found = Event("OnHiddenObjectFound");
 
-            var camera = Go("Main Camera");
-            camera.tag = "MainCamera";
-            camera.Add<Camera>();
-            camera.transform.position = new Vector3(0, 0, -10);
+            MainCamera();
             Go("EventSystem").Add<EventSystem>();
 
             var player = Go("Player").Add<PlayerController>();

@@ -660,7 +660,7 @@ namespace Lanredor.MenuScene
                                         "&referrer=utm_source%3D" + GeneralSettings.GameName +
                                         "%26utm_campaign%3DNativeCP");
                 });
-                nativeAdClass.callToAction.text = LanguageManager.playNow;
+                nativeAdClass.callToAction.Set(LanguageManager.playNow);
             }
         }
 
