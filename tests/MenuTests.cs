@@ -92,6 +92,19 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCharacterCountsTheStarsStillNeededAtTheWorldsLastLevels()
+        {
+            var p = Started();
+            for (int i = 0; i < 8; i++) { GeneralSettings.starsWonInLevel[i] = 3; Variables.isLevelUnlocked[i] = 1; }
+            GeneralSettings.numberOfUnlockedLevelsInWorld[0] = 8;
+            GeneralSettings.currentLevel = 7;
+            Has(p.Do(Back, "wait 4", "show"), "menu: CharacterMenu", "FrameText: Collect 16 more stars in this world");
+            GeneralSettings.starsWonInLevel[8] = 3;
+            GeneralSettings.currentLevel = 8;
+            Has(p.Do(Back, "wait 4", "show"), "menu: CharacterMenu", "FrameText: Collect 13 more stars in this world");
+        }
+
+        [Fact]
         public void TwoStarsAskForOneMoreStar()
         {
             var p = Started();

@@ -90,8 +90,10 @@ namespace Tests
             var online = new Play();
             online.Do("wait 3", "call Lanredor.Network.NetworkInformations.StartCheckInternetReachabilityCoroutine");
             Assert.True(online.WaitFor("[Ads] network reachable"));
+            Assert.Null(GameObject.Find("WifiIcon"));
             var offline = new Play(offline: true);
             Assert.Contains("[Ads] network unreachable", offline.Do("wait 3", "call Lanredor.Network.NetworkInformations.StartCheckInternetReachabilityCoroutine"));
+            Assert.NotNull(GameObject.Find("WifiIcon"));
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the game engine's player loop: the host API that a host program (the Player example) and the tests use
 // to register scenes, step frames, feed input and set the screen and data folder; it runs the scripts' messages
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines, Invoke, Destroy and scene loads.
+// (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), coroutines, Invoke, Destroy and scene loads.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -78,6 +78,7 @@ namespace EngineHost
             }
             foreach (var c in AllComponents(false).OfType<ITicking>().ToList()) if (!(c is Behaviour b) || b.isActiveAndEnabled) c.Tick();
             foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled) Call(b, "LateUpdate", null);
+            foreach (var b in Behaviours().ToList()) if (b.isActiveAndEnabled) Call(b, "OnGUI", null);
             foreach (var d in destroys.ToList()) { destroys.Remove(d); DestroyNow(d); }
             foreach (var l in loads.ToList())
             {
