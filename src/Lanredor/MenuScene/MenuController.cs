@@ -9,6 +9,8 @@ using UnityEngine.SceneManagement;
 
 namespace Lanredor.MenuScene
 {
+    using Enums = global::Enums;
+
     public class MenuController : MonoBehaviour
     {
         [Header("General")] public MenuManager menuManagerScript;
