@@ -18,8 +18,7 @@ public class AssetsController : MonoBehaviour
 
     private AssetBundle crossPromoBundle;
     private bool checkingDone = true;
-    private bool networkCheckDone;
-    private bool isNetworkReachable;
+    private bool isNetworkReachable = true;
 
     private static string BundlesPath
     {
@@ -44,7 +43,6 @@ public class AssetsController : MonoBehaviour
 
     public void SetNetworkCheckDone(bool reachable)
     {
-        networkCheckDone = true;
         isNetworkReachable = reachable;
     }
 
@@ -79,15 +77,20 @@ public class AssetsController : MonoBehaviour
         }
     }
 
-    private static string FileName(Enums.TypeOfFilesForDownload type, int number)
+    private static string Url(Enums.TypeOfFilesForDownload type, int number)
     {
         switch (type)
         {
-            case Enums.TypeOfFilesForDownload.CROSSPROMO_JSON: return Path.GetFileName(GeneralSettings.crossPromoJsonURL);
-            case Enums.TypeOfFilesForDownload.CROSSPROMO_AB: return Path.GetFileName(GeneralSettings.assetBundleCrossPromo);
-            case Enums.TypeOfFilesForDownload.ADS_JSON: return Path.GetFileName(GeneralSettings.linkAndAdsOrderJsonURL);
-            default: return "Level " + number + ".unity3d";
+            case Enums.TypeOfFilesForDownload.CROSSPROMO_JSON: return GeneralSettings.crossPromoJsonURL;
+            case Enums.TypeOfFilesForDownload.CROSSPROMO_AB: return GeneralSettings.assetBundleCrossPromo;
+            case Enums.TypeOfFilesForDownload.ADS_JSON: return GeneralSettings.linkAndAdsOrderJsonURL;
+            default: return GeneralSettings.levelDownloadURL + number;
         }
+    }
+
+    private static string FileName(Enums.TypeOfFilesForDownload type, int number)
+    {
+        return type == Enums.TypeOfFilesForDownload.SCENE ? "Level " + number + ".unity3d" : Path.GetFileName(Url(type, number));
     }
 
     /// <summary>
@@ -99,40 +102,33 @@ public class AssetsController : MonoBehaviour
         checkingDone = false;
         downloadingProgress = 0;
         string path = BundlesPath + FileName(type, number);
-        string url;
+        string url = Url(type, number);
         string versionKey;
-        char savedVersion;
         char netVersion;
         switch (type)
         {
             case Enums.TypeOfFilesForDownload.CROSSPROMO_JSON:
-                url = GeneralSettings.crossPromoJsonURL;
                 versionKey = GeneralSettings.currentCrossPromoJSONVersionString;
-                savedVersion = GeneralSettings.currentCrossPromoJSONVersion;
                 netVersion = GeneralSettings.crossPromoJSONVersionFromNet;
                 break;
             case Enums.TypeOfFilesForDownload.CROSSPROMO_AB:
-                url = GeneralSettings.assetBundleCrossPromo;
                 versionKey = GeneralSettings.currentCrossPromoVersionString;
-                savedVersion = GeneralSettings.currentCrossPromoVersion;
                 netVersion = GeneralSettings.crossPromoVersionFromNet;
                 break;
             case Enums.TypeOfFilesForDownload.ADS_JSON:
-                url = GeneralSettings.linkAndAdsOrderJsonURL;
                 versionKey = GeneralSettings.currentJsonVersionString;
-                savedVersion = GeneralSettings.currentjsonVersion;
                 netVersion = GeneralSettings.jsonVersionFromNet;
                 break;
             default:
-                url = GeneralSettings.levelDownloadURL + number;
                 versionKey = GeneralSettings.currentScenesVersionString;
-                savedVersion = GeneralSettings.currentscenesVersion;
                 netVersion = GeneralSettings.scenesVersionFromNet;
                 break;
         }
+        char savedVersion = PlayerPrefs.GetString(versionKey, "0")[0];
 
-        // A version of '*' means the versions file could not be read: only the cached file can serve.
-        if (netVersion != '*' && (netVersion != savedVersion || !File.Exists(path)))
+        // A version of '*' means the versions file could not be read, and an unreachable network means no download:
+        // then only the cached file can serve.
+        if (netVersion != '*' && isNetworkReachable && (netVersion != savedVersion || !File.Exists(path)))
         {
             var www = new WWW(url);
             while (!www.isDone)
@@ -147,7 +143,6 @@ public class AssetsController : MonoBehaviour
                 File.WriteAllBytes(path, www.bytes);
                 PlayerPrefs.SetString(versionKey, netVersion.ToString());
                 PlayerPrefs.Save();
-                SaveVersion(type, netVersion);
             }
             else
             {
@@ -187,16 +182,5 @@ public class AssetsController : MonoBehaviour
             downloadingProgress = 1;
         }
         checkingDone = true;
-    }
-
-    private static void SaveVersion(Enums.TypeOfFilesForDownload type, char version)
-    {
-        switch (type)
-        {
-            case Enums.TypeOfFilesForDownload.CROSSPROMO_JSON: GeneralSettings.currentCrossPromoJSONVersion = version; break;
-            case Enums.TypeOfFilesForDownload.CROSSPROMO_AB: GeneralSettings.currentCrossPromoVersion = version; break;
-            case Enums.TypeOfFilesForDownload.ADS_JSON: GeneralSettings.currentjsonVersion = version; break;
-            default: GeneralSettings.currentscenesVersion = version; break;
-        }
     }
 }
