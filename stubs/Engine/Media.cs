@@ -277,16 +277,17 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         readonly string className;
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; Report("new", args); }
+        protected AndroidJavaObject(string className, bool quiet) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) : this(className, true) { Report("new", args); }
         protected void Report(string member, object[] args) => Host.Print("[Android] " + className + "." + member + "(" + string.Join(", ", args.Select(a => a is AndroidJavaObject j ? j.className : a)) + ")");
         public void Call(string method, params object[] args) => Report(method, args);
-        public T Call<T>(string method, params object[] args) { Report(method, args); return Default<T>(); }
-        public T CallStatic<T>(string method, params object[] args) { Report(method, args); return Default<T>(); }
-        public T GetStatic<T>(string field) { Report(field, new object[0]); return typeof(T) == typeof(string) ? (T)(object)field : Default<T>(); }
-        static T Default<T>() => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(typeof(T).Name) : default;
+        public T Call<T>(string method, params object[] args) { Report(method, args); return Default<T>(method); }
+        public T CallStatic<T>(string method, params object[] args) { Report(method, args); return Default<T>(method); }
+        public T GetStatic<T>(string field) { Report(field, new object[0]); return typeof(T) == typeof(string) ? (T)(object)field : Default<T>(field); }
+        T Default<T>(string member) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + member, true) : default;
         public void Dispose() { }
     }
-    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
+    public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className, true) { } }
 }
 
 namespace UnityEngine.Advertisements { }
