@@ -142,10 +142,13 @@ namespace Player
             return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
         }
 
+        static GameObject ActiveObject(string name) =>
+            Host.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new ArgumentException("no active object " + name);
+
         /// <summary>A tap on an object: a UI button is clicked, a scene object is touched at its screen point.</summary>
         static void Tap(string name)
         {
-            var g = Host.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new ArgumentException("no active object " + name);
+            var g = ActiveObject(name);
             if (g.transform is RectTransform)
             {
                 if (!UIHost.Click(g)) throw new ArgumentException(name + " has no interactable button");
@@ -161,7 +164,7 @@ namespace Player
         /// <summary>A swipe over a UI object: its drag handlers get the drag, as the event system gives them a finger's.</summary>
         static void DragUi(string name, Vector2 delta)
         {
-            var g = Host.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new ArgumentException("no active object " + name);
+            var g = ActiveObject(name);
             if (!UIHost.Drag(g, delta)) throw new ArgumentException(name + " takes no drag");
             Out($"dragged {name} {delta.x:F0} {delta.y:F0}");
             Host.Step();
