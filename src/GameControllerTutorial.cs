@@ -7,6 +7,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 [System.Serializable]
@@ -125,7 +126,7 @@ public class GameControllerTutorial : MonoBehaviour
         if (Variables.startGame)
         {
             ComboByTime();
-            if (Input.GetMouseButtonUp(0) && !cameraZoomScript.enabled)
+            if (Input.GetMouseButtonUp(0) && !cameraZoomScript.enabled && !EventSystem.current.IsPointerOverGameObject())
                 FindObject();
         }
         if (Input.GetKeyUp(KeyCode.Escape))

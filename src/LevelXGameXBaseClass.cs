@@ -1,13 +1,14 @@
 /*
  * Plays one game of a level on its scene holder. Start draws the game's hidden objects at random, keeping out the
  * ones of the level's earlier games while enough others remain, and lists the first three. During play each release
- * that is not a zoom or a pan finds a listed object or counts as a wrong answer. The game ends when every object is
- * found, or on a time-attack level when the clock reaches zero; then the points, coins and next game are kept and the
- * high score menu opens.
+ * that is not a zoom, a pan or over a UI object finds a listed object or counts as a wrong answer. The game ends when
+ * every object is found, or on a time-attack level when the clock reaches zero; then the points, coins and next game
+ * are kept and the high score menu opens.
  */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public class LevelXGameXBaseClass : MonoBehaviour
 {
@@ -79,7 +80,7 @@ public class LevelXGameXBaseClass : MonoBehaviour
         }
 
         gameController.ComboByTime();
-        if (Input.GetMouseButtonUp(0) && !Variables.isZooming && !Variables.isMovingZoomedImage)
+        if (Input.GetMouseButtonUp(0) && !Variables.isZooming && !Variables.isMovingZoomedImage && !EventSystem.current.IsPointerOverGameObject())
         {
             Transform hit = GameControllerBaseClass.RaycastFunct2D(Input.mousePosition);
             HiddenObject hiddenObject = hit != null ? hit.GetComponent<HiddenObject>() : null;

@@ -128,7 +128,7 @@ public class LogCollector : MonoBehaviour
         if ((GeneralSettings.showSplash == true) && (doNotCreateLogFirstTime == false))
         {
             string[] logsPaths = Directory.GetFiles(applicationDataPath + FOLDERNAME, "*.txt");
-            Array.Sort(logsPaths);
+            Array.Sort(logsPaths, (a, b) => GetLogNumber(new[] { a }).CompareTo(GetLogNumber(new[] { b })));
 
             int logNumber = GetLogNumber(logsPaths);
 

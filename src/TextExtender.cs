@@ -41,13 +41,17 @@ public class TextExtender : Text
 
     /// <summary>
     /// Write-only. The stored text goes through Set on every enable, so language handling uses
-    /// whatever language is current at that moment.
+    /// whatever language is current at that moment; a text already enabled shows it at once.
     /// </summary>
     public string TextOnEnable
     {
         set
         {
             textOnEnable = value;
+            if (isActiveAndEnabled)
+            {
+                Set(value);
+            }
         }
     }
 

@@ -84,12 +84,13 @@ namespace Tests
             Until(p, () => Scene == "Level");
             Assert.Same(GameObject.Find("SceneHolder1(Clone)").transform.GetChild(0).gameObject, Camera.main.GetComponent<CameraZoom>().background);
             p.Do("wait 0.2");
+            Assert.Equal("Tap to skip", TextOf("SkipText"));
             foreach (var sentence in LanguageManager.LevelsCharacterSentences[0])
             {
                 Assert.StartsWith(TextOf("FrameText"), sentence);
                 Assert.NotEqual(sentence, TextOf("FrameText"));
                 p.Do("call LevelCharacterController.Next");
-                Assert.Equal(sentence, TextOf("FrameText"));
+                Assert.Equal((sentence, "Tap to continue"), (TextOf("FrameText"), TextOf("TapToContinueText")));
                 p.Do("call LevelCharacterController.Next");
             }
             p.Do("wait 0.6");
@@ -151,7 +152,7 @@ namespace Tests
             Assert.Contains("SendHintEvent(10)", p.Do("tap HintButton"));
             var target = Gc.hiddenObjectsInThisGame.First(o => o.GetComponent<Collider2D>().enabled);
             Assert.Equal(target.transform.Find("AnimationHolder/Pivot").position, hints.hint.transform.position);
-            Assert.Equal((200, true, false), (GeneralSettings.coins, hints.hint.activeSelf, hints.btnHint.interactable));
+            Assert.Equal((200, true, false, 0), (GeneralSettings.coins, hints.hint.activeSelf, hints.btnHint.interactable, Gc.numberOfWrongAnswers));
             p.Do("wait 1.6");
             Assert.Equal((false, true), (hints.hint.activeSelf, hints.btnHint.interactable));
         }
@@ -259,11 +260,15 @@ namespace Tests
             var p = Menu(10, offline: true);
             p.Do("call MenuController.LoadLevel 10", "wait 3");
             Assert.Equal((true, false), (Loading.turnOnNetTextObjects.activeSelf, Loading.regularObjects.activeSelf));
+            p.Do("tap BackButton");
+            Until(p, () => Scene == "Menu", 4);
 
             p = Menu(10);
             EngineHost.Host.CdnFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "empty-cdn")).FullName;
             p.Do("call MenuController.LoadLevel 10", "wait 3");
             Assert.Equal((true, "Loading"), (Loading.errorWhileDownloadingTextObjects.activeSelf, Scene));
+            p.Do("tap BackButton");
+            Until(p, () => Scene == "Menu", 4);
         }
     }
 }

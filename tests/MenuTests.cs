@@ -92,6 +92,14 @@ namespace Tests
         }
 
         [Fact]
+        public void LevelTextsWrittenAfterThePageOpensAreShown()
+        {
+            var p = Started();
+            p.Do("call GeneralSettings.UnlockLevel 12", "wait 1");
+            Assert.Contains("PointsToNextStar: You won all the stars!", p.Restart().Do("wait 7", Worlds, "wait 3", C("LoadWorld 1"), "wait 2", "show"));
+        }
+
+        [Fact]
         public void TheCharacterCountsTheStarsStillNeededAtTheWorldsLastLevels()
         {
             var p = Started();
@@ -242,8 +250,10 @@ namespace Tests
             int i = Find("Cover").GetComponent<Image>().sprite.name.Last() - '1';
             Assert.Equal(new[] { LanguageManager.CrossPromoGameOne, LanguageManager.CrossPromoGameTwo, LanguageManager.CrossPromoGameThree,
                 LanguageManager.CrossPromoGameFour }[i], Text("Title"));
-            Assert.Contains("[OpenURL] market://details?id=" + new[] { GeneralSettings.gameOneNativeInfo, GeneralSettings.gameTwoNativeInfo,
-                GeneralSettings.gameThreeNativeInfo, GeneralSettings.gameFourNativeInfo }[i] + "&referrer=utm_source%3DFairyTaleStories%26utm_campaign%3DNativeCP", o);
+            var package = new[] { GeneralSettings.gameOneNativeInfo, GeneralSettings.gameTwoNativeInfo, GeneralSettings.gameThreeNativeInfo,
+                GeneralSettings.gameFourNativeInfo }[i];
+            Assert.Contains("[OpenURL] market://details?id=" + package + "&referrer=utm_source%3DFairyTaleStories%26utm_campaign%3DNativeCP", o);
+            Assert.Contains(new string(Text("Title").Where(char.IsLetterOrDigit).ToArray()).ToLowerInvariant(), package.ToLowerInvariant());
         }
 
         [Fact]

@@ -85,12 +85,27 @@ namespace Tests
         }
 
         [Fact]
+        public void EveryPauseWritesTheNextSessionLogAndDropsTheOldest()
+        {
+            var data = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+            var logs = Directory.CreateDirectory(Path.Combine(data, "persistent", "Logs")).FullName;
+            foreach (var n in Enumerable.Range(95, 5)) File.WriteAllText(Path.Combine(logs, $"Log {n}.txt"), "");
+            var p = new Play(data: data);
+            p.Do("wait 4", "pause");
+            Assert.True(File.Exists(Path.Combine(logs, "Log 100.txt")));
+            p.Do("resume");
+            Assert.Equal(Enumerable.Range(97, 5), Directory.GetFiles(logs).Select(f => int.Parse(Path.GetFileNameWithoutExtension(f).Split(' ')[1])).OrderBy(n => n));
+        }
+
+        [Fact]
         public void NetworkCheckTellsItsObservers()
         {
             var online = new Play();
             online.Do("wait 3", "call Lanredor.Network.NetworkInformations.StartCheckInternetReachabilityCoroutine");
             Assert.True(online.WaitFor("[Ads] network reachable"));
             Assert.Null(GameObject.Find("WifiIcon"));
+            online.Do("pause", "resume");
+            Assert.True(online.WaitFor("[Ads] network reachable"));
             var offline = new Play(offline: true);
             Assert.Contains("[Ads] network unreachable", offline.Do("wait 3", "call Lanredor.Network.NetworkInformations.StartCheckInternetReachabilityCoroutine"));
             Assert.NotNull(GameObject.Find("WifiIcon"));

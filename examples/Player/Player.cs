@@ -145,15 +145,14 @@ namespace Player
         static GameObject ActiveObject(string name) =>
             Host.AllObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? throw new ArgumentException("no active object " + name);
 
-        /// <summary>A tap on an object: a UI button is clicked, a scene object is touched at its screen point.</summary>
+        /// <summary>A tap on an object: a UI button is pressed and clicked by a finger, a scene object is touched at its screen point.</summary>
         static void Tap(string name)
         {
             var g = ActiveObject(name);
             if (g.transform is RectTransform)
             {
-                if (!UIHost.Click(g)) throw new ArgumentException(name + " has no interactable button");
+                if (!Touches.Tap(g.transform.position, g)) throw new ArgumentException(name + " has no interactable button");
                 Out("clicked " + name);
-                Host.Step();
                 return;
             }
             var collider = g.GetComponent<Collider2D>();

@@ -2,6 +2,7 @@
 using System.Linq;
 using EngineHost;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Player
 {
@@ -9,13 +10,18 @@ namespace Player
     {
         const int Frames = 10;
 
-        public static void Tap(Vector2 p)
+        /// <summary>A finger down and up at p. On a UI object the event system has the pointer over it, and the object's click
+        /// comes with the release; returns whether it was clicked.</summary>
+        public static bool Tap(Vector2 p, GameObject ui = null)
         {
             Input.SetTouches(new Touch { position = p, phase = TouchPhase.Began });
+            UIHost.Press(ui);
             Host.Step();
             Input.SetTouches(new Touch { position = p, phase = TouchPhase.Ended });
+            bool clicked = ui != null && UIHost.Click(ui);
             Host.Step();
-            Game.Out($"tapped {p.x:F0} {p.y:F0}");
+            if (ui == null) Game.Out($"tapped {p.x:F0} {p.y:F0}");
+            return clicked;
         }
 
         /// <summary>Two fingers around the screen's centre: apart for "in" (zoom in), together for "out".</summary>

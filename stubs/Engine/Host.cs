@@ -158,7 +158,7 @@ namespace EngineHost
         static void Wake(Component c)
         {
             if (!(c is MonoBehaviour m)) { if (c is Behaviour b && b.enabled) Call(c, "OnEnable", null); return; }
-            if (!m.awoken) { m.awoken = true; Call(m, "Awake", null); }
+            if (!m.awoken) { m.awoken = true; Call(m, "Awake", null); if (!m.destroyed) Call(m, "OnApplicationPause", false); }
             if (m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Call(m, "OnEnable", null);
         }
 

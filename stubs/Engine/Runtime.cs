@@ -66,6 +66,7 @@ namespace UnityEngine
         }
         internal static void EndFrame()
         {
+            if (mouseUp[0]) EventSystems.EventSystem.pointerOver = null;
             down.Clear(); up.Clear();
             for (int i = 0; i < 3; i++) mouseDown[i] = mouseUp[i] = false;
             touches = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)

@@ -100,6 +100,9 @@ namespace UnityEngine.EventSystems
         public static EventSystem current => Host.AllComponents(false).OfType<EventSystem>().FirstOrDefault(e => e.enabled);
         public GameObject currentSelectedGameObject { get; private set; }
         public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+        /// <summary>Whether the pointer is on a UI object: from a finger put down on one (UIHost.Press) until it is lifted.</summary>
+        public bool IsPointerOverGameObject() => pointerOver != null;
+        internal static GameObject pointerOver;
     }
 
     public enum EventTriggerType { PointerClick }
@@ -244,6 +247,9 @@ namespace EngineHost
         {
             try { call(); } catch (Exception e) { Debug.LogException(e); }
         }
+
+        /// <summary>Host: the UI object a finger is put down on, or null for none.</summary>
+        public static void Press(GameObject g) => EventSystem.pointerOver = g;
 
         public static bool Click(GameObject g)
         {

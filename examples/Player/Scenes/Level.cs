@@ -13,6 +13,7 @@ namespace Player
             var canvas = Ui("Canvas", null, true, 1080, 1920).transform;
             canvas.gameObject.Add<Canvas>();
             var loading = Go("LoadingController").Add<LoadingController>();
+            Go("EventSystem").Add<EventSystem>();
             var fade = Ui("Fade", Ui("FadeHolder", canvas).transform);
             fade.Add<FadeAnimEvent>();
             loading.fadeAnim = fade.Animator("trigger:FadeIn@1=DisableFadeTransitionHolder");
@@ -23,6 +24,8 @@ namespace Player
             (loading.timeAttackObjects, loading.timeAttackText1, loading.timeAttackText2) = Panel("TimeAttack", canvas);
             (loading.turnOnNetTextObjects, loading.turnOnNetText1, loading.turnOnNetText2) = Panel("TurnOnNet", canvas);
             (loading.errorWhileDownloadingTextObjects, loading.errorText1, loading.errorText2) = Panel("ErrorWhileDownloading", canvas);
+            foreach (var panel in new[] { loading.turnOnNetTextObjects, loading.errorWhileDownloadingTextObjects })
+                Button("BackButton", panel.transform, loading.LoadBackToMenu);
         }
 
         static (GameObject, TextExtender, TextExtender) Panel(string name, Transform parent)
@@ -104,8 +107,8 @@ namespace Player
             Image("Character", character.transform);
             var frame = Button("CharacterFrame", character.transform, characterController.Next).transform;
             characterController.frameText = TextX("FrameText", frame);
-            characterController.tapToContinueText = (texts.tapToContinueText = TextX("TapToContinueText", frame, "", false)).gameObject;
-            characterController.skipText = (texts.skipText = TextX("SkipText", frame, "", false)).gameObject;
+            characterController.tapToContinueText = (texts.tapToContinueText = TextX("TapToContinueText", frame, "Tap to continue", false)).gameObject;
+            characterController.skipText = (texts.skipText = TextX("SkipText", frame, "Tap to skip", false)).gameObject;
             characterController.holdReady = ready;
             characterController.menuManager = manager;
             manager.CurrentMenu = character.GetComponent<Menu>();

@@ -29,10 +29,15 @@ namespace Lanredor.Network
              }
             else
             {
+                // A rebuilt scene's instance keeps the observers of the destroyed one it replaces.
+                if (!ReferenceEquals(Instance, null))
+                {
+                    OnNetworkChecked = Instance.OnNetworkChecked;
+                }
                 Instance = this;
             }
 
-            OnNetworkChecked = new NetworkChecked_PseudoEvent();
+            OnNetworkChecked = OnNetworkChecked ?? new NetworkChecked_PseudoEvent();
         }
 
         public void SetObserver(MenuController observer)
