@@ -2,7 +2,6 @@
 using System.Linq;
 using EngineHost;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Player
 {
