@@ -170,6 +170,8 @@ public class CameraZoom : MonoBehaviour {
 
             if (!Mathf.Approximately(prevTouchDeltaMag, touchDeltaMag)) {
                 deltaMagnitudeDiff = prevTouchDeltaMag - touchDeltaMag;
+            } else if (touchZero.phase != TouchPhase.Ended && touchOne.phase != TouchPhase.Ended) {
+                deltaMagnitudeDiff = 0f;
             }
 
             linkedCamera.orthographicSize +=

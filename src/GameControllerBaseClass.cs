@@ -212,11 +212,11 @@ public class GameControllerBaseClass : MonoBehaviour
     {
 
         if (GeneralSettings.currentLevel % 2 == 0 && !Variables.testLanguagesStatic)
-            StartCoroutine(Playtimer());
+            timer = StartCoroutine(Playtimer());
         else
         {
             timeText.text = string.Format("{0:00}:{1:00}", minutes, 30);
-            StartCoroutine(CountdownTimer());
+            timer = StartCoroutine(CountdownTimer());
         }
 
         System.GC.Collect();
@@ -278,6 +278,7 @@ public class GameControllerBaseClass : MonoBehaviour
 
     int playTime;
     int minutes, seconds;
+    Coroutine timer, waitForPauseMenu;
     IEnumerator Playtimer()
     {
         while (Variables.startGame)
@@ -336,10 +337,11 @@ public class GameControllerBaseClass : MonoBehaviour
     IEnumerator WaitForAnimation(Animator animator)
     {
         DisableHint();
-        AnimatorStateInfo animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+        AnimatorStateInfo animatorStateInfo;
         do
         {
             yield return null;
+            animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
         } while (animatorStateInfo.normalizedTime < 1.0f);
         game.SetActive(false);
         StopAllCoroutines();
@@ -363,7 +365,8 @@ public class GameControllerBaseClass : MonoBehaviour
         menus.gamePlay.SetActive(false);
         Variables.startGame = false;
         Variables.pauseOn = true;
-        StartCoroutine(WaitForAnimation(menus.pause.GetComponent<Animator>()));
+        StopCoroutine(timer);
+        waitForPauseMenu = StartCoroutine(WaitForAnimation(menus.pause.GetComponent<Animator>()));
     }
 
     private bool CheckForACtiveHO()
@@ -387,10 +390,15 @@ public class GameControllerBaseClass : MonoBehaviour
             GetComponent<AudioSource>().Play();
         }
         menuManager.ShowMenu(menus.gamePlay);
+        if (waitForPauseMenu != null)
+            StopCoroutine(waitForPauseMenu);
         StartCoroutine(WaitForPauseMenuToClose());
 
         if (!game.activeSelf)
+        {
             game.SetActive(true);
+            StartDownloadingNextLevel();
+        }
 
     }
 
@@ -404,9 +412,9 @@ public class GameControllerBaseClass : MonoBehaviour
         Variables.startGame = true;
         Variables.pauseOn = false;
         if (GeneralSettings.currentLevel % 2 == 0 && !Variables.testLanguagesStatic)
-            StartCoroutine(Playtimer());
+            timer = StartCoroutine(Playtimer());
         else
-            StartCoroutine(CountdownTimer());
+            timer = StartCoroutine(CountdownTimer());
 
 
     }
@@ -752,6 +760,7 @@ public class GameControllerBaseClass : MonoBehaviour
         menuManager.ShowMenu(menus.inApp);
         Variables.startGame = false;
         Variables.pauseOn = true;
+        StopCoroutine(timer);
         StartCoroutine("DisableGameXObject");
         ResetCombo();
         DisableHint();
@@ -804,10 +813,10 @@ public class GameControllerBaseClass : MonoBehaviour
         Variables.pauseOn = false;
         if (!game.activeSelf)
             game.SetActive(true);
-        if (GeneralSettings.currentLevel % 2 == 0)
-            StartCoroutine(Playtimer());
+        if (GeneralSettings.currentLevel % 2 == 0 && !Variables.testLanguagesStatic)
+            timer = StartCoroutine(Playtimer());
         else
-            StartCoroutine(CountdownTimer());
+            timer = StartCoroutine(CountdownTimer());
         menuManager.ShowMenu(menus.gamePlay);
         SendVideoEvent(show);
     }

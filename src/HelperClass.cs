@@ -46,7 +46,7 @@ public static class HelperClass {
                     continue;
                 }
 
-                dict.Add(arrayOfHiddenObjectsInThisGame[i].name, arrayOfHiddenObjectsInThisGame[i]);
+                dict[arrayOfHiddenObjectsInThisGame[i].name] = arrayOfHiddenObjectsInThisGame[i];
                 arrayOfHiddenObjectsInThisGame[i].GetComponent<Collider2D>().enabled = false;
             }
         }
@@ -70,6 +70,10 @@ public static class HelperClass {
 
     public static bool IsTablet() {
         try {
+            if (Screen.dpi <= 0) {
+                return false;
+            }
+
             var x = Screen.width / Screen.dpi;
             var y = Screen.height / Screen.dpi;
 
@@ -107,12 +111,12 @@ public static class HelperClass {
 
         var s1Length = s1.Length - 1;
         var s2Length = s2.Length - 1;
-        if (s1Length < s2Length) {
+        if (s1Length - startIndex < s2Length) {
             return false;
         }
 
-        for (var i = startIndex; i <= s2Length; i++) {
-            if (s1[i] != s2[i]) {
+        for (var i = 0; i <= s2Length; i++) {
+            if (s1[startIndex + i] != s2[i]) {
                 return false;
             }
         }

@@ -8,6 +8,7 @@ public class Water2DScript : MonoBehaviour
 {
     public float WaveSpeedX, WaveSpeedY;
 
+    float waveSpeedX, waveSpeedY;
     float textureOffsetX, textureOffsetY;
     Vector2 textureOffset;
     Renderer rend;
@@ -20,16 +21,17 @@ public class Water2DScript : MonoBehaviour
         // other renderers.
         mat = rend.material;
 
-        // The speeds are doubled once at startup.
-        WaveSpeedX *= 2;
-        WaveSpeedY *= 2;
+        // The speeds are doubled once at startup, into copies: the serialized speeds stay as set,
+        // however often Awake runs in edit mode.
+        waveSpeedX = WaveSpeedX * 2;
+        waveSpeedY = WaveSpeedY * 2;
 
     }
 
     void LateUpdate()
     {
-        textureOffsetX += WaveSpeedX * Time.deltaTime;
-        textureOffsetY += WaveSpeedY * Time.deltaTime;
+        textureOffsetX += waveSpeedX * Time.deltaTime;
+        textureOffsetY += waveSpeedY * Time.deltaTime;
 
         // An offset that reaches ±1 resets to 0. For example, a speed of 0.25 becomes 0.5 after
         // doubling and resets every 2 seconds.

@@ -47,8 +47,7 @@ namespace Tests
         {
             var p = Sandbox();
             GameObject[] Hidden(bool on) => Host.AllObjects().Where(g => g.name.StartsWith("Object_") && g.GetComponent<Collider2D>().enabled == on).ToArray();
-            for (int i = 0; i < 20 && Hidden(true).Length == 0; i++) p.Do(LoadSandbox, "wait 0.1");
-            Assert.InRange(Hidden(true).Length, 1, 3);
+            for (int i = 0; i < 10; i++, p.Do(LoadSandbox, "wait 0.1")) Assert.Equal(3, Hidden(true).Length);
 
             var found = Hidden(true)[0];
             var missed = p.Do("tap " + Hidden(false)[0].name, "tap 540 1800");
@@ -165,7 +164,7 @@ namespace Tests
             Assert.True("Object_Cup".StartsWithExtension("Object_"));
             Assert.False("Obj".StartsWithExtension("Object_"));
             Assert.False("Cup".StartsWithExtension(""));
-            Assert.True("xxcd".StartsWithExtension("abcd", 2));
+            Assert.True("xxcd".StartsWithExtension("cd", 2));
             Assert.True("Level 3.unity3d".EndsWithExtension(".unity3d"));
             Assert.False("Level 3.txt".EndsWithExtension(".unity3d"));
             Assert.True("hidden_cup".ContainsExtension("n_c"));

@@ -167,6 +167,9 @@ namespace Tests
             Assert.Equal("VideoForCoinsMenu", Current);
             p.Do("tap VideoNoButton");
             Assert.Equal(("GameplayMenu", true), (Current, Variables.startGame));
+            var clock = TimeSpan.Parse("0:" + Gc.timeText.text);
+            p.Do("wait 3");
+            Assert.Equal(clock.Add(TimeSpan.FromSeconds(3)), TimeSpan.Parse("0:" + Gc.timeText.text));
         }
 
         [Fact]
@@ -177,6 +180,14 @@ namespace Tests
             Assert.Equal(("PauseMenu", false, true), (Current, Variables.startGame, Variables.pauseOn));
             p.Do("key Escape", "wait 0.6");
             Assert.Equal(("GameplayMenu", true, false), (Current, Variables.startGame, Variables.pauseOn));
+            var clock = TimeSpan.Parse("0:" + Gc.timeText.text);
+            p.Do("wait 3");
+            Assert.Equal(clock.Add(TimeSpan.FromSeconds(3)), TimeSpan.Parse("0:" + Gc.timeText.text));
+
+            p.Do("tap PauseButton", "wait 1.2");
+            Assert.False(Gc.game.activeSelf);
+            p.Do("tap ResumeButton", "wait 0.6");
+            Assert.Equal((true, true), (Gc.game.activeSelf, Variables.startGame));
             p.Do("tap PauseButton", "tap QuitButton", "wait 3.5");
             Assert.Equal("Menu", Scene);
         }
@@ -221,6 +232,14 @@ namespace Tests
             var camera = Camera.main;
             p.Do("pinch in", "wait 0.1");
             Assert.InRange(camera.orthographicSize, 2.5f, 3f);
+            Input.SetTouches(new Touch { position = new Vector2(440, 960), deltaPosition = new Vector2(10, 0), phase = TouchPhase.Moved },
+                new Touch { position = new Vector2(640, 960), deltaPosition = new Vector2(-10, 0), phase = TouchPhase.Moved });
+            EngineHost.Host.Step();
+            var held = camera.orthographicSize;
+            p.Do("wait 1");
+            Input.SetTouches();
+            Assert.Equal(held, camera.orthographicSize);
+            p.Do("wait 0.1");
             p.Do("drag 300 0");
             var background = Gc.game.transform.GetChild(0).GetComponent<BoxCollider2D>().bounds;
             Assert.InRange(camera.transform.position.x, background.min.x + camera.orthographicSize * 1080 / 1920 - 1e-3f, -0.1f);

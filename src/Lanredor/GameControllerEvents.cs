@@ -1,7 +1,7 @@
 /*
  * Turns each left mouse release into a hidden-object check. The release is raycast into the 2D
  * scene, and a hit whose name contains "Object_" raises the OnHiddenObjectFound GameEvent, so
- * every registered listener responds. At startup a few random entries of allHiddenObjects get
+ * every registered listener responds. At startup three random entries of allHiddenObjects get
  * their Collider2D enabled, which makes them hittable, because the raycast only reports enabled
  * colliders.
  */
@@ -37,15 +37,16 @@ namespace Lanredor {
 
             int ZabranaRandomIndexObjekta = 0;
 
-            // This makes three draws, not three picks. A draw equal to the previous pick is
-            // skipped, so zero to three colliders get enabled. ZabranaRandomIndexObjekta starts at
-            // 0, so a first draw of 0 is also skipped. Example: draws 0, 2, 2 enable only index 2.
+            // Draws until three different entries are picked: a draw whose collider is already
+            // enabled is drawn again, so exactly three colliders get enabled.
             for (int i = 0; i < 3; ++i) {
 
                 int RandomIndexObjekta = UnityEngine.Random.Range( 0, allHiddenObjects.Length );
 
-                if ( ZabranaRandomIndexObjekta == RandomIndexObjekta )
+                if ( allHiddenObjects[RandomIndexObjekta].GetComponent<Collider2D>().enabled ) {
+                    --i;
                     continue;
+                }
 
                 else {
 
