@@ -114,7 +114,7 @@ public class GeneralSettings : MonoBehaviour
     private void Awake()
     {
         PlayerPrefs.Save();
-        if (nativeAdPlacementID == "11111111111_1111111111111")
+        if (nativeAdPlacementID == "YOUR_FACEBOOK_NATIVE_AD_PLACEMENT_ID")
             Debug.LogError($"Nezaboravi da setujes id za Facebook Native AD", gameObject);
         if (Instance)
         {
@@ -432,6 +432,7 @@ public class GeneralSettings : MonoBehaviour
     public static void ResetPlayerPrefs()
     {
         PlayerPrefs.DeleteAll();
+        Destroy(Instance.gameObject);
         SceneManager.LoadScene(1);
     }
 

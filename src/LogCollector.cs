@@ -56,6 +56,11 @@ public class LogCollector : MonoBehaviour
 	{
 		Application.logMessageReceived += handleLog;
 	}
+
+	void OnDestroy()
+	{
+		Application.logMessageReceived -= handleLog;
+	}
 	
 	void handleLog(string logString, string stackTrace, LogType logType)
 	{
@@ -125,7 +130,7 @@ public class LogCollector : MonoBehaviour
     private bool doNotCreateLogFirstTime = true;
     void OnApplicationPause(bool pauseStatus)
     {
-        if ((GeneralSettings.showSplash == true) && (doNotCreateLogFirstTime == false))
+        if ((pauseStatus == true) && (GeneralSettings.showSplash == true) && (doNotCreateLogFirstTime == false))
         {
             string[] logsPaths = Directory.GetFiles(applicationDataPath + FOLDERNAME, "*.txt");
             Array.Sort(logsPaths, (a, b) => GetLogNumber(new[] { a }).CompareTo(GetLogNumber(new[] { b })));
@@ -179,6 +184,8 @@ public class LogCollector : MonoBehaviour
 			File.Delete(logsPaths[0]);
 			File.WriteAllText(applicationDataPath + "/Logs/Log " + zeroPut + (logNumber + 1)  +".txt", log.ToString());
 		}
+
+		PrepareStringBuilderForLogging();
 	}
 
 }

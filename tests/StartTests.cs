@@ -94,7 +94,7 @@ namespace Tests
             p.Do("wait 4", "pause");
             Assert.True(File.Exists(Path.Combine(logs, "Log 100.txt")));
             p.Do("resume");
-            Assert.Equal(Enumerable.Range(97, 5), Directory.GetFiles(logs).Select(f => int.Parse(Path.GetFileNameWithoutExtension(f).Split(' ')[1])).OrderBy(n => n));
+            Assert.Equal(Enumerable.Range(96, 5), Directory.GetFiles(logs).Select(f => int.Parse(Path.GetFileNameWithoutExtension(f).Split(' ')[1])).OrderBy(n => n));
         }
 
         [Fact]

@@ -73,6 +73,7 @@ namespace Lanredor.Network
         {
             OnNetworkChecked.menuController = null;
             OnNetworkChecked.assetController = null;
+            OnNetworkChecked.bannerAndInterstital = null;
         }
 
         public void StartCheckInternetReachabilityCoroutine(float recheckTime = -1f)
