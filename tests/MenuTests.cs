@@ -230,6 +230,20 @@ namespace Tests
         }
 
         [Fact]
+        public void FewerGamesToPromoteThanExitSlotsFillTheSlotsTheyHave()
+        {
+            AndroidNativeFunctions.InstalledApps.UnionWith(new[] { "com.example.ho.amberfall", "com.example.ho.cinderwick", "com.example.ho.dunmere" });
+            try
+            {
+                var p = Started();
+                var o = p.Output + p.Do(Worlds, "wait 1", "key Escape", "wait 2", "tap CrossPromoGame9", "tap CrossPromoGame10");
+                Assert.DoesNotContain("Exception", o);
+                Assert.Single(o.Split('\n'), l => l.Contains("%26utm_campaign%3DExitCP"));
+            }
+            finally { AndroidNativeFunctions.InstalledApps.Clear(); }
+        }
+
+        [Fact]
         public void OfflineHidesTheCrossPromotion()
         {
             var p = Started(offline: true);

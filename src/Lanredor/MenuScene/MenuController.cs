@@ -1507,7 +1507,8 @@ namespace Lanredor.MenuScene
 
             if (bundle && !string.IsNullOrEmpty(asset))
             {
-                for (int i = 0, crossPromoGameImages = exitCrossPromo.crossPromoGameImages.Length;
+                for (int i = 0,
+                    crossPromoGameImages = Mathf.Min(exitCrossPromo.crossPromoGameImages.Length, chosenGames.Count);
                     i < crossPromoGameImages;
                     i++)
                 {
@@ -1543,6 +1544,11 @@ namespace Lanredor.MenuScene
 
         public void OpenLink(int i)
         {
+            if (i >= chosenGamesLinkString.Count)
+            {
+                return;
+            }
+
             GeneralSettings.showSplash = false;
             Application.OpenURL("market://details?id=" + chosenGamesLinkString[i] +
                                 "&referrer=utm_source%3D" + GeneralSettings.GameName + "%26utm_campaign%3DExitCP");
