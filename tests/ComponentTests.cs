@@ -94,7 +94,7 @@ namespace Tests
             var p = Started();
             var o = p.Do("call MenuController.LogoHolderStartBtn", "wait 1", "tap SettingsButton", "wait 1", "tap ShareButton", "tap ShareButton", "wait 1.1");
             Assert.Contains("putExtra(EXTRA_TEXT, Find the hidden objects with me!)", o);
-            Assert.Contains("putExtra(EXTRA_TEXT, https://play.google.com/store/apps/details?id=" + AndroidNativeFunctions.PackageName + "&referrer=utm_source%3DButton%26utm_campaign%3DSHARE)", o);
+            Assert.Contains("putExtra(EXTRA_TEXT, Find the hidden objects with me! https://play.google.com/store/apps/details?id=" + AndroidNativeFunctions.PackageName + "&referrer=utm_source%3DButton%26utm_campaign%3DSHARE)", o);
             Assert.Single(o.Split('\n'), l => l.Contains("createChooser(android.content.Intent, Share)"));
             Assert.Contains("currentActivity.startActivity", o);
             Assert.False(GeneralSettings.showSplash);

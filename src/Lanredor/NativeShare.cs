@@ -36,7 +36,7 @@ namespace Lanredor {
                             ShareMessage);
                         intentObject.Call<AndroidJavaObject>("setType", "text/plain");
                         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"),
-                            url);
+                            ShareMessage + " " + url);
                         intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
                         AndroidJavaObject chooser =
