@@ -36,6 +36,7 @@ public class NativeAdClass : MonoBehaviour
 		isGameObjectRegisteredForImpression = isCrossPromoPictureShown = false;
 		gameObject.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
 		gameObject.transform.GetChild(0).GetChild(1).gameObject.SetActive(false);
+		uc = StartCoroutine(UpdateCorutine());
 	}
 	
 	IEnumerator UpdateCorutine()

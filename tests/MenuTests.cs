@@ -271,6 +271,15 @@ namespace Tests
         }
 
         [Fact]
+        public void NativeCardsSpeakTheLanguageChosenBeforeTheyShow()
+        {
+            Started().Do(C("SetLanguageInMenu _fr"), Worlds, "wait 1");
+            Assert.Contains(Text("Title"), new[] { LanguageManager.CrossPromoGameOne, LanguageManager.CrossPromoGameTwo,
+                LanguageManager.CrossPromoGameThree, LanguageManager.CrossPromoGameFour });
+            Assert.Equal(LanguageManager.playNow, Text("CallToActionText"));
+        }
+
+        [Fact]
         public void J17_InAppMenuGoesBackAndAVideoGivesAHundredCoins()
         {
             var p = Started();
