@@ -347,6 +347,16 @@ namespace Tests
         }
 
         [Fact]
+        public void NextAndPreviousScreenStepOnePageFromTheFirst()
+        {
+            var p = Started();
+            p.Do(C("LoadWorld 0"), "wait 1", "call HorizontalScrollSnap.NextScreen", "wait 1.5");
+            Centered("Level2");
+            p.Do("call HorizontalScrollSnap.PreviousScreen", "wait 1.5");
+            Centered("Level1");
+        }
+
+        [Fact]
         public void TheArrowGoesToTheLastUnlockedLevelOfItsOwnWorld()
         {
             var p = Started();

@@ -219,7 +219,7 @@ namespace UnityEngine.UI.Extensions
             _lerp = false;
             // _currentScreen is resynced from the content's real position by CurrentScreen
             // whenever a drag begins.
-            _currentScreen = StartingScreen;
+            _currentScreen = StartingScreen - 1;
 		}
 
 		void Update () 
