@@ -184,7 +184,7 @@ namespace UnityEngine.UI.Extensions
 			{
                 for (int i = 0; i < _screens; i++)
                 {
-                    _scroll_rect.horizontalNormalizedPosition = i / (float)(_screens - 1);
+                    _scroll_rect.horizontalNormalizedPosition = i / (float)Mathf.Max(_screens - 1, 1);
                     _positions.Add(ScreensContainer.localPosition);
                 }
             }
@@ -208,7 +208,7 @@ namespace UnityEngine.UI.Extensions
 
 
             // StartingScreen is 1 at this point, so the content is parked on the first page.
-            _scroll_rect.horizontalNormalizedPosition = (StartingScreen - 1) / (float)(_screens - 1);
+            _scroll_rect.horizontalNormalizedPosition = (StartingScreen - 1) / (float)Mathf.Max(_screens - 1, 1);
 		}
 
 		void Start ()
@@ -387,7 +387,7 @@ namespace UnityEngine.UI.Extensions
 			// view. The restore divides by the page count taken in Awake.
 			this._scroll_rect.horizontalNormalizedPosition = 0;
 			GO.transform.SetParent(this.ScreensContainer);
-			this._scroll_rect.horizontalNormalizedPosition = this._currentScreen / ((float)(this._screens - 1));  // keeps current page
+			this._scroll_rect.horizontalNormalizedPosition = this._currentScreen / ((float)Mathf.Max(this._screens - 1, 1));  // keeps current page
 		}
 
 		public void RemoveChild(int index, out GameObject ChildRemoved)
@@ -415,10 +415,11 @@ namespace UnityEngine.UI.Extensions
             }
 
 			// Pulls the current page back onto the last page if it now lies past it.
+			this._screens = this.ScreensContainer.childCount;
 			if (this._currentScreen > this._screens - 1)
 				this._currentScreen = this._screens - 1;
 
-			this._scroll_rect.horizontalNormalizedPosition = this._currentScreen / ((float)(this._screens - 1));  // keeps current page
+			this._scroll_rect.horizontalNormalizedPosition = this._currentScreen / ((float)Mathf.Max(this._screens - 1, 1));  // keeps current page
 		}
 
         /// <summary>
