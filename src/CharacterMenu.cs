@@ -116,9 +116,9 @@ public class CharacterMenu : MonoBehaviour
                 }
             case Enums.CharacterMenuPhases.SHOW_5:
                 {
+                    loremIspum = LanguageManager.characterMenuEndGame;
                     if (AssetsController.Instance.getAssetBundle() != null)
                     {
-                        loremIspum = LanguageManager.characterMenuEndGame;
                         gameControllerMenu.menus.crosPromo.transform.Find("BackButton").gameObject.SetActive(true);
                     }
                     //Arabic
@@ -207,6 +207,7 @@ public class CharacterMenu : MonoBehaviour
         if (CharacterMenuPhases == Enums.CharacterMenuPhases.SHOW_4)
         {
             nextStepInTutorialButton.interactable = false;
+            TapToContinueText.SetActive(false);
             yesNoButtons.SetActive(true);
         }
     }
