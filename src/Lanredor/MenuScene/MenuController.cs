@@ -1321,7 +1321,7 @@ namespace Lanredor.MenuScene
                 }
             }
 
-            if (pingDone || !AssetsController.Instance.GetComponent<AssetsController>().CheckIfCrosspromoCashed())
+            if (pingDone)
             {
                 while (!AssetsController.Instance.GetComponent<AssetsController>().GetCheckingDone())
                 {
@@ -1481,7 +1481,7 @@ namespace Lanredor.MenuScene
             for (int i = 0, sortedGamesCount = sortedGames.Count; i < sortedGamesCount; i++)
             {
                 if (!AndroidNativeFunctions.isInstalledApp(games[gameString][sortedGames[i]][packageNameString]) &&
-                    chosenGames.Count <= 10)
+                    chosenGames.Count < 10)
                 {
                     chosenGames.Add(sortedGames[i]);
                 }
@@ -1489,7 +1489,10 @@ namespace Lanredor.MenuScene
 
             if (GeneralSettings.chosenCrossPromoGames != null)
             {
-                for (int i = 0, chosenGamesCount = chosenGames.Count; i < chosenGamesCount; i++)
+                for (int i = 0,
+                    chosenGamesCount = Mathf.Min(chosenGames.Count, GeneralSettings.chosenCrossPromoGames.Length);
+                    i < chosenGamesCount;
+                    i++)
                 {
                     chosenGames[i] = GeneralSettings.chosenCrossPromoGames[i];
                 }
