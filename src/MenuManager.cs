@@ -150,10 +150,9 @@ public class MenuManager : MonoBehaviour
         if (CurrentMenu != null)
         {
             CurrentMenu.gameObject.SetActive(false);
+            CurrentMenu.gameObject.SetActive(true);
+            CurrentMenu.IsOpen = true;
         }
-
-        CurrentMenu.gameObject.SetActive(true);
-        CurrentMenu.IsOpen = true;
     }
 
     public void ShowMenuStory()
@@ -161,9 +160,8 @@ public class MenuManager : MonoBehaviour
         if (CurrentMenu != null)
         {
             CurrentMenu.IsOpen = false;
+            CurrentMenu.gameObject.SetActive(true);
         }
-
-        CurrentMenu.gameObject.SetActive(true);
     }
 
     /// Plays the open/close animation.
