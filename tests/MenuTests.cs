@@ -230,6 +230,20 @@ namespace Tests
         }
 
         [Fact]
+        public void FewerGamesToPromoteThanExitSlotsFillTheSlotsTheyHave()
+        {
+            AndroidNativeFunctions.InstalledApps.UnionWith(new[] { "com.example.ho.amberfall", "com.example.ho.cinderwick", "com.example.ho.dunmere" });
+            try
+            {
+                var p = Started();
+                var o = p.Output + p.Do(Worlds, "wait 1", "key Escape", "wait 2", "tap CrossPromoGame9", "tap CrossPromoGame10");
+                Assert.DoesNotContain("Exception", o);
+                Assert.Single(o.Split('\n'), l => l.Contains("%26utm_campaign%3DExitCP"));
+            }
+            finally { AndroidNativeFunctions.InstalledApps.Clear(); }
+        }
+
+        [Fact]
         public void OfflineHidesTheCrossPromotion()
         {
             var p = Started(offline: true);
@@ -254,6 +268,15 @@ namespace Tests
                 GeneralSettings.gameFourNativeInfo }[i];
             Assert.Contains("[OpenURL] market://details?id=" + package + "&referrer=utm_source%3DFairyTaleStories%26utm_campaign%3DNativeCP", o);
             Assert.Contains(new string(Text("Title").Where(char.IsLetterOrDigit).ToArray()).ToLowerInvariant(), package.ToLowerInvariant());
+        }
+
+        [Fact]
+        public void NativeCardsSpeakTheLanguageChosenBeforeTheyShow()
+        {
+            Started().Do(C("SetLanguageInMenu _fr"), Worlds, "wait 1");
+            Assert.Contains(Text("Title"), new[] { LanguageManager.CrossPromoGameOne, LanguageManager.CrossPromoGameTwo,
+                LanguageManager.CrossPromoGameThree, LanguageManager.CrossPromoGameFour });
+            Assert.Equal(LanguageManager.playNow, Text("CallToActionText"));
         }
 
         [Fact]
@@ -321,6 +344,16 @@ namespace Tests
             p.Do("tap LeftArrow", "wait 1.5");
             Centered("Level1");
             Off("LeftArrow");
+        }
+
+        [Fact]
+        public void NextAndPreviousScreenStepOnePageFromTheFirst()
+        {
+            var p = Started();
+            p.Do(C("LoadWorld 0"), "wait 1", "call HorizontalScrollSnap.NextScreen", "wait 1.5");
+            Centered("Level2");
+            p.Do("call HorizontalScrollSnap.PreviousScreen", "wait 1.5");
+            Centered("Level1");
         }
 
         [Fact]

@@ -1321,7 +1321,7 @@ namespace Lanredor.MenuScene
                 }
             }
 
-            if (pingDone || !AssetsController.Instance.GetComponent<AssetsController>().CheckIfCrosspromoCashed())
+            if (pingDone)
             {
                 while (!AssetsController.Instance.GetComponent<AssetsController>().GetCheckingDone())
                 {
@@ -1481,7 +1481,7 @@ namespace Lanredor.MenuScene
             for (int i = 0, sortedGamesCount = sortedGames.Count; i < sortedGamesCount; i++)
             {
                 if (!AndroidNativeFunctions.isInstalledApp(games[gameString][sortedGames[i]][packageNameString]) &&
-                    chosenGames.Count <= 10)
+                    chosenGames.Count < 10)
                 {
                     chosenGames.Add(sortedGames[i]);
                 }
@@ -1489,7 +1489,10 @@ namespace Lanredor.MenuScene
 
             if (GeneralSettings.chosenCrossPromoGames != null)
             {
-                for (int i = 0, chosenGamesCount = chosenGames.Count; i < chosenGamesCount; i++)
+                for (int i = 0,
+                    chosenGamesCount = Mathf.Min(chosenGames.Count, GeneralSettings.chosenCrossPromoGames.Length);
+                    i < chosenGamesCount;
+                    i++)
                 {
                     chosenGames[i] = GeneralSettings.chosenCrossPromoGames[i];
                 }
@@ -1507,7 +1510,8 @@ namespace Lanredor.MenuScene
 
             if (bundle && !string.IsNullOrEmpty(asset))
             {
-                for (int i = 0, crossPromoGameImages = exitCrossPromo.crossPromoGameImages.Length;
+                for (int i = 0,
+                    crossPromoGameImages = Mathf.Min(exitCrossPromo.crossPromoGameImages.Length, chosenGames.Count);
                     i < crossPromoGameImages;
                     i++)
                 {
@@ -1543,6 +1547,11 @@ namespace Lanredor.MenuScene
 
         public void OpenLink(int i)
         {
+            if (i >= chosenGamesLinkString.Count)
+            {
+                return;
+            }
+
             GeneralSettings.showSplash = false;
             Application.OpenURL("market://details?id=" + chosenGamesLinkString[i] +
                                 "&referrer=utm_source%3D" + GeneralSettings.GameName + "%26utm_campaign%3DExitCP");
