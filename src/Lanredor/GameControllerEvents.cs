@@ -35,8 +35,6 @@ namespace Lanredor {
 
             // 1. USLOV: MEMORIJA 2 ODELJKA
 
-            int ZabranaRandomIndexObjekta = 0;
-
             // Draws until three different entries are picked: a draw whose collider is already
             // enabled is drawn again, so exactly three colliders get enabled.
             for (int i = 0; i < 3; ++i) {
@@ -49,8 +47,6 @@ namespace Lanredor {
                 }
 
                 else {
-
-                    ZabranaRandomIndexObjekta = RandomIndexObjekta;
 
                     allHiddenObjects[RandomIndexObjekta]
                         .GetComponent<Collider2D>().enabled = true;
