@@ -1,5 +1,5 @@
-// The event channel and hidden-object events in the Sandbox scene (J31, J32), the small components in the game's scenes
-// (J34), HelperClass and FastSample (J35) and the share intent (J36).
+// The event channel and hidden-object events in the Sandbox scene, the small components in the game's scenes,
+// HelperClass and FastSample and the share intent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J31_PlayerEventsReachTheListenersText()
+        public void PlayerEventsReachTheListenersText()
         {
             var p = Sandbox();
             var text = GameObject.Find("MessageText").GetComponent<Text>();
@@ -43,7 +43,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J32_TapOnAnEnabledHiddenObjectRaisesTheFoundEvent()
+        public void TapOnAnEnabledHiddenObjectRaisesTheFoundEvent()
         {
             var p = Sandbox();
             GameObject[] Hidden(bool on) => Host.AllObjects().Where(g => g.name.StartsWith("Object_") && g.GetComponent<Collider2D>().enabled == on).ToArray();
@@ -73,7 +73,7 @@ namespace Tests
         static GameObject Any(string name) => Host.AllObjects().First(g => g.name == name);
 
         [Fact]
-        public void J34_MenuTextScalerAndInAppScaler()
+        public void MenuTextScalerAndInAppScaler()
         {
             var p = Started();
             var labels = Host.AllObjects().Where(g => g.name == "WorldLabel").ToArray();
@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J36_ShareSendsTheMessageAndStoreLinkOnce()
+        public void ShareSendsTheMessageAndStoreLinkOnce()
         {
             var p = Started();
             var o = p.Do("call MenuController.LogoHolderStartBtn", "wait 1", "tap SettingsButton", "wait 1", "tap ShareButton", "tap ShareButton", "wait 1.1");
@@ -100,7 +100,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J34_LevelBackgroundWaterLeavesAndOrder()
+        public void LevelBackgroundWaterLeavesAndOrder()
         {
             var p = Started();
             p.Do("call MenuController.LoadLevel 0");
@@ -124,7 +124,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J34_LevelPoolMarkersHideAndTheHintClipEvents()
+        public void LevelPoolMarkersHideAndTheHintClipEvents()
         {
             var p = Started();
             GeneralSettings.gameNumberInLevel[0] = 2;
@@ -148,7 +148,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J34_TutorialHintHidesItselfAfterFiveSeconds()
+        public void TutorialHintHidesItselfAfterFiveSeconds()
         {
             var p = new Play();
             p.Do("wait 3", "call UnityEngine.SceneManagement.SceneManager.LoadScene Tutorial", "wait 1", "call GameControllerTutorial.CloseTutorialMenu", "wait 1", "tap HintButton", "wait 4.9");
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J35_HelperStringExtensionsAndRemoveAt()
+        public void HelperStringExtensionsAndRemoveAt()
         {
             Assert.True("Object_Cup".StartsWithExtension("Object_"));
             Assert.False("Obj".StartsWithExtension("Object_"));
@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J35_FastSampleDrawsByWeight()
+        public void FastSampleDrawsByWeight()
         {
             var sample = new FastSample(1, 3);
             var draws = Enumerable.Range(0, 20000).Select(_ => sample.Next()).ToList();

@@ -1,4 +1,4 @@
-// The Loading and Level scenes (J9's arrival, J21-J29): a level from the menu's LoadLevel to its finish.
+// The Loading and Level scenes: a level from the menu's LoadLevel to its finish.
 using System;
 using System.Collections.Generic;
 using System.IO;

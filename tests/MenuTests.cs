@@ -1,4 +1,4 @@
-// The Menu scene's jobs (J6-J20, J37) and the return to the splash (J4), played through the Player's commands.
+// The Menu scene's jobs and the return to the splash, played through the Player's commands.
 using System.IO;
 using System.Linq;
 using EngineHost;
@@ -34,7 +34,7 @@ namespace Tests
         static void Centered(string level) => Assert.Equal(Find("Center").transform.position.x, Find(level).transform.position.x, 1);
 
         [Fact]
-        public void J4_APauseAfterTheMenuReturnsToTheSplash()
+        public void APauseAfterTheMenuReturnsToTheSplash()
         {
             var p = new Play();
             Assert.Contains("scene: Splash", p.Do("wait 3", "pause", "resume", "wait 1", "show"));
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_LogoStartButtonOpensTheTutorialFirstThenTheWorlds()
+        public void LogoStartButtonOpensTheTutorialFirstThenTheWorlds()
         {
             var p = new Play();
             var o = p.Do("wait 3", Worlds, "show");
@@ -55,7 +55,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_WorldMenuShowsStarsAndLocks()
+        public void WorldMenuShowsStarsAndLocks()
         {
             Has(Started().Do(Worlds, "wait 1", "show"), "WorldStars: 0/50", "WorldLockText: Collect 40 stars to unlock",
                 "WorldLockText: Locked");
@@ -75,7 +75,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_LevelMenuUnlocksTheNextLevelAtThreeStars()
+        public void LevelMenuUnlocksTheNextLevelAtThreeStars()
         {
             var p = Started();
             Has(p.Do(C("LoadWorld 0"), "wait 1", "show"), "menu: LevelMenu1", "LevelStars: 0/5",
@@ -122,14 +122,14 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_LoadLevelGoesToLoading()
+        public void LoadLevelGoesToLoading()
         {
             Assert.Contains("scene: Loading", Started().Do(C("LoadLevel 3"), "show"));
             Assert.Equal(3, GeneralSettings.currentLevel);
         }
 
         [Fact]
-        public void J10_LanguageTranslatesTheMenuAndIsKept()
+        public void LanguageTranslatesTheMenuAndIsKept()
         {
             var p = Started();
             Has(p.Do(C("SetLanguageInMenu _fr"), Worlds, "wait 1", "show"), "WorldLabel: Monde 1", "PlayText: Jouer");
@@ -157,7 +157,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_SettingsTogglesAreSavedAndBackReturnsWhereTheyCameFrom()
+        public void SettingsTogglesAreSavedAndBackReturnsWhereTheyCameFrom()
         {
             var p = Started();
             Has(p.Do(Worlds, "wait 1", C("SettingsFromWorldsOrLevels"), "wait 1",
@@ -172,7 +172,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J12_EachSocialButtonGivesAHundredCoinsOnce()
+        public void EachSocialButtonGivesAHundredCoinsOnce()
         {
             var p = Started();
             Has(p.Do(Worlds, "wait 1", "tap FacebookButton", "tap FacebookButton", "tap TwitterButton", "tap InstagramButton"),
@@ -184,7 +184,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J13_RateUsIsAskedByItsRulesUntilRated()
+        public void RateUsIsAskedByItsRulesUntilRated()
         {
             var p = Started();
             GeneralSettings.gamesInSession = 1;
@@ -198,7 +198,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J14_EscapeOnTheWorldsAsksToQuitOverTheCrossPromotion()
+        public void EscapeOnTheWorldsAsksToQuitOverTheCrossPromotion()
         {
             var p = Started();
             Assert.Contains("FrameText: Leaving already? Try our similar games! Do you want to quit?", p.Do(Worlds, "wait 1",
@@ -208,7 +208,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J15_CrossPromotionIsDownloadedCachedAndShownInTheChosenLanguage()
+        public void CrossPromotionIsDownloadedCachedAndShownInTheChosenLanguage()
         {
             AndroidNativeFunctions.InstalledApps.Add("com.example.ho.amberfall");
             try
@@ -258,7 +258,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J16_NativeCardsPromoteAnotherGame()
+        public void NativeCardsPromoteAnotherGame()
         {
             var o = Started().Do(Worlds, "wait 1", "tap CallToAction");
             int i = Find("Cover").GetComponent<Image>().sprite.name.Last() - '1';
@@ -280,7 +280,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J17_InAppMenuGoesBackAndAVideoGivesAHundredCoins()
+        public void InAppMenuGoesBackAndAVideoGivesAHundredCoins()
         {
             var p = Started();
             p.Do(Worlds, "wait 1");
@@ -293,7 +293,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J18_WiFiMenuTurnsWiFiOnAndGoesBack()
+        public void WiFiMenuTurnsWiFiOnAndGoesBack()
         {
             var p = Started(offline: true);
             Assert.Contains("menu: TurnWiFiOnMenu", p.Do(Worlds, "wait 1", "tap WifiIcon", "wait 1", "show"));
@@ -303,7 +303,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J19_SettingsClearTheCacheAndReplayTheTutorial()
+        public void SettingsClearTheCacheAndReplayTheTutorial()
         {
             var p = Started();
             var bundles = Path.Combine(Application.temporaryCachePath, "Bundles");
@@ -315,7 +315,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J20_TheEndOfTheGameSuggestsOtherGames()
+        public void TheEndOfTheGameSuggestsOtherGames()
         {
             var p = Started();
             Assert.Contains("FrameText: Congratulations", p.Do("call GeneralSettings.UnlockAll", "wait 0.6", "show"));
@@ -327,7 +327,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J37_LevelPagesSnapToSwipesAndTheArrowGoesBackToTheUnlockedLevel()
+        public void LevelPagesSnapToSwipesAndTheArrowGoesBackToTheUnlockedLevel()
         {
             var p = Started();
             p.Do(C("LoadWorld 0"), "wait 1");

@@ -1,4 +1,4 @@
-// Start and progress (J1-J5) and the sound switches (J33), from the splash through the managers' scene.
+// Start and progress and the sound switches, from the splash through the managers' scene.
 using System.IO;
 using System.Linq;
 using System.Reflection;

@@ -1,4 +1,4 @@
-// The first-run tutorial (J30): its phases, each opened by the tutorial menu, then the high score and back to the menu.
+// The first-run tutorial: its phases, each opened by the tutorial menu, then the high score and back to the menu.
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
