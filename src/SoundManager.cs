@@ -26,7 +26,7 @@ public class SoundManager : MonoBehaviour
 	
 	void OnValidate()
 	{
-		string a = "LANREDOR: Objektu: " + gameObject.name + " nedostaje rederenca!";
+		string message = "LANREDOR: Objektu: " + gameObject.name + " nedostaje rederenca!";
 
 		if (soundFinishMenuPointsWon 		&&
 			soundFinishMenuCoinsReward 		&&
