@@ -261,7 +261,7 @@ public class CameraZoom : MonoBehaviour {
         }
     }
 
-    private void CheckForMultiTouch() {
+    private void ZoomWithArrowKeys() {
         if (Input.GetKey(KeyCode.UpArrow) && linkedCamera.orthographicSize <= maxCameraSize &&
             linkedCamera.orthographicSize > minCameraSize) {
             linkedCamera.orthographicSize -= 0.1f;
@@ -313,10 +313,10 @@ public class CameraZoom : MonoBehaviour {
     private System.Collections.IEnumerator ZoomOut(System.Action callback) {
         while (elapsedTime < totalTime) {
             elapsedTime += cachedDeltaTime;
-            var xyz = Mathf.Lerp(linkedCamera.orthographicSize, maxCameraSize, (elapsedTime / totalTime));
+            var newSize = Mathf.Lerp(linkedCamera.orthographicSize, maxCameraSize, (elapsedTime / totalTime));
 
             if (linkedCamera.orthographicSize < maxCameraSize) {
-                linkedCamera.orthographicSize = xyz;
+                linkedCamera.orthographicSize = newSize;
 
                 var orthoSize = linkedCamera.orthographicSize;
                 var cameraWidth = orthoSize * Screen.width / Screen.height;

@@ -140,10 +140,10 @@ public class CameraZoomTutorial : MonoBehaviour
             // Each frame lerps from the current size with a growing fraction, so the change eases
             // out. Once elapsedTime reaches 0.5, the fraction is at least 1 and the size lands
             // exactly on maxCameraSize.
-            float t = Mathf.Lerp(linkedCamera.orthographicSize, maxCameraSize, (elapsedTime / totalTime));
+            float newSize = Mathf.Lerp(linkedCamera.orthographicSize, maxCameraSize, (elapsedTime / totalTime));
             if (linkedCamera.orthographicSize < maxCameraSize)
             {
-                linkedCamera.orthographicSize = t;
+                linkedCamera.orthographicSize = newSize;
 
                 float cameraHeight = linkedCamera.orthographicSize;
                 float cameraWidth = cameraHeight * Screen.width / Screen.height;
@@ -167,10 +167,10 @@ public class CameraZoomTutorial : MonoBehaviour
         {
             elapsedTime += Time.deltaTime;
             // Mirrors ZoomIn, ending exactly on minCameraSize.
-            float t = Mathf.Lerp(linkedCamera.orthographicSize, minCameraSize, (elapsedTime / totalTime));
+            float newSize = Mathf.Lerp(linkedCamera.orthographicSize, minCameraSize, (elapsedTime / totalTime));
             if (linkedCamera.orthographicSize > minCameraSize)
             {
-                linkedCamera.orthographicSize = t;
+                linkedCamera.orthographicSize = newSize;
 
                 float cameraHeight = linkedCamera.orthographicSize;
                 float cameraWidth = cameraHeight * Screen.width / Screen.height;

@@ -155,7 +155,7 @@ public class GameControllerBaseClass : MonoBehaviour
         var mainAsset = AssetsController.Instance.bundleForSceneHolders.LoadAsset("SceneHolder" +
             ((GeneralSettings.currentLevel / 2) + 1)) as GameObject;
 
-        GameObject clone = Instantiate(mainAsset, HelperClass.vec3_zero, Quaternion.identity) as GameObject;
+        GameObject clone = Instantiate(mainAsset, HelperClass.vec3_zero, Quaternion.identity);
 
         GameObject[] hiddenObjectsInThisGame = clone.GetComponent<BundleImporter>().hiddenObjectsInThisGame;
         this.hiddenObjectsInThisGame = new GameObject[hiddenObjectsInThisGame.Length];
@@ -584,10 +584,10 @@ public class GameControllerBaseClass : MonoBehaviour
             numberOfWrongAnswers++;
         }
 
-        Ray some = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
 
-        Vector3 vector = some.origin;
+        Vector3 vector = ray.origin;
 
        
             GameObject obj;
@@ -790,7 +790,7 @@ public class GameControllerBaseClass : MonoBehaviour
 
     public static Transform RaycastFunct2D(Vector3 v)
     {
-        v = (Vector3)(Camera.main.ScreenToWorldPoint(v));
+        v = Camera.main.ScreenToWorldPoint(v);
 
 
         RaycastHit2D hit2D = Physics2D.Raycast(v, Vector2.zero);

@@ -32,7 +32,7 @@ public class WrongAnswerObjectPooler : MonoBehaviour
         pooledObjects = new List<GameObject>();
         for (int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             obj.transform.SetParent(canvas.transform);
             obj.transform.localScale = Vector3.one;
             obj.transform.localPosition = Vector3.zero;
@@ -54,7 +54,7 @@ public class WrongAnswerObjectPooler : MonoBehaviour
         }
         if (willGrow)
         {
-            GameObject obj = (GameObject)Instantiate(pooledObject);
+            GameObject obj = Instantiate(pooledObject);
             obj.transform.SetParent(canvas.transform);
             obj.transform.localScale = new Vector3(1f, 1f, 1f);
             obj.transform.SetAsFirstSibling();
