@@ -1,4 +1,4 @@
-// The Menu scene's jobs and the return to the splash, played through the Player's commands.
+// The Menu scene and the return to the splash, played through the Player's commands.
 using System.IO;
 using System.Linq;
 using EngineHost;

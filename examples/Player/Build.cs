@@ -18,7 +18,7 @@ namespace Player
         public static GameObject Ui(string name, Transform parent = null, bool active = true, float width = 100, float height = 100)
         {
             var g = Go(name, parent, active);
-            ((RectTransform)g.AddComponent(typeof(RectTransform))).sizeDelta = new Vector2(width, height);
+            g.Add<RectTransform>().sizeDelta = new Vector2(width, height);
             return g;
         }
 
@@ -59,12 +59,12 @@ namespace Player
             var a = g.Add<Animator>();
             foreach (var e in events)
             {
-                var at = e.Split('@', '=');
-                float time = float.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture);
-                if (at[0] == "enable") a.OnEnabled(time, at[2]);
-                else if (at[0].StartsWith("bool:")) a.OnParameter(at[0].Substring(5).TrimEnd('!'), !at[0].EndsWith("!"), time, at[2]);
-                else if (at[0].StartsWith("trigger:")) a.OnParameter(at[0].Substring(8), true, time, at[2]);
-                else a.OnState(at[0], time, at[2]);
+                var parts = e.Split('@', '=');
+                float time = float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture);
+                if (parts[0] == "enable") a.OnEnabled(time, parts[2]);
+                else if (parts[0].StartsWith("bool:")) a.OnParameter(parts[0].Substring(5).TrimEnd('!'), !parts[0].EndsWith("!"), time, parts[2]);
+                else if (parts[0].StartsWith("trigger:")) a.OnParameter(parts[0].Substring(8), true, time, parts[2]);
+                else a.OnState(parts[0], time, parts[2]);
             }
             return a;
         }

@@ -258,7 +258,7 @@ namespace EngineHost
                 var g = new GameObject(o.name, o.transform is RectTransform) { tag = o.tag, active = o.active };
                 map[o] = g; map[o.transform] = g.transform;
                 g.transform.localPosition = o.transform.localPosition; g.transform.localScale = o.transform.localScale;
-                if (g.transform is RectTransform r && o.transform is RectTransform or) r.sizeDelta = or.sizeDelta;
+                if (g.transform is RectTransform r && o.transform is RectTransform sourceRect) r.sizeDelta = sourceRect.sizeDelta;
                 if (p != null) g.transform.SetParent(p, false);
                 foreach (var c in o.components.Skip(1).Where(c => !c.destroyed))
                 {

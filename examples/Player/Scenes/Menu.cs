@@ -103,8 +103,8 @@ namespace Player
             var worldsContent = worldsScroll.content = (RectTransform)Ui("Worlds", worldsScroll.transform, true, 40, 60).transform;
             mc.scrollTransformWorlds = worldsContent;
             Native("NativeWorld", worldMenu.transform, 0);
-            mc.worlds = new World[4];
-            for (int w = 0; w < 4; w++)
+            mc.worlds = new World[GeneralSettings.numberOfWorlds];
+            for (int w = 0; w < GeneralSettings.numberOfWorlds; w++)
             {
                 var card = Ui("World" + (w + 1), worldsContent, true, 10, 60);
                 card.transform.localPosition = new Vector3(w * 10 - 15, 0, 0);
@@ -130,7 +130,7 @@ namespace Player
             }
 
             // Level menus: pages of two levels and a native card, ten levels in fourteen pages, snapped by the scroll.
-            for (int w = 0; w < 4; w++)
+            for (int w = 0; w < GeneralSettings.numberOfWorlds; w++)
             {
                 var world = mc.worlds[w];
                 var levelMenu = world.levelMenu = MenuGo("LevelMenu" + (w + 1));
