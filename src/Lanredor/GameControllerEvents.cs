@@ -83,13 +83,13 @@ namespace Lanredor {
 
         }
 
-        private static Transform RaycastFunct2D( Vector3 v ) {
+        private static Transform RaycastFunct2D( Vector3 screenPosition ) {
 
             // Vector2.zero as the direction turns the raycast into a point test for the collider
             // under the cursor.
-            Vector2 v2 = Camera.main.ScreenToWorldPoint( v );
+            Vector2 worldPoint = Camera.main.ScreenToWorldPoint( screenPosition );
 
-            RaycastHit2D hit = Physics2D.Raycast( v2, Vector2.zero );
+            RaycastHit2D hit = Physics2D.Raycast( worldPoint, Vector2.zero );
 
             return hit.collider != null ? hit.transform : null;
 

@@ -65,7 +65,7 @@ namespace Lanredor.MenuScene
         private readonly List<int> otherGames = new List<int>();
         private readonly List<int> chosenGames = new List<int>();
         private readonly List<string> chosenGamesLinkString = new List<string>();
-        private bool pingDone;
+        private bool isNetworkReachable;
 
         #region Unity methods
 
@@ -704,7 +704,7 @@ namespace Lanredor.MenuScene
 
         public void NetworkChecked(bool reachable)
         {
-            pingDone = reachable;
+            isNetworkReachable = reachable;
             if (reachable)
             {
                 wifiIcon.SetActive(false);
@@ -1308,7 +1308,7 @@ namespace Lanredor.MenuScene
             NetworkInformations.Instance.SetObserver(this);
             string asset = string.Empty;
             float secondsToWait = 4f;
-            while (!GeneralSettings.versionsFileDownloaded || !pingDone)
+            while (!GeneralSettings.versionsFileDownloaded || !isNetworkReachable)
             {
                 if (secondsToWait > 0)
                 {
@@ -1321,7 +1321,7 @@ namespace Lanredor.MenuScene
                 }
             }
 
-            if (pingDone)
+            if (isNetworkReachable)
             {
                 while (!AssetsController.Instance.GetComponent<AssetsController>().GetCheckingDone())
                 {
@@ -1511,8 +1511,8 @@ namespace Lanredor.MenuScene
             if (bundle && !string.IsNullOrEmpty(asset))
             {
                 for (int i = 0,
-                    crossPromoGameImages = Mathf.Min(exitCrossPromo.crossPromoGameImages.Length, chosenGames.Count);
-                    i < crossPromoGameImages;
+                    crossPromoGamesCount = Mathf.Min(exitCrossPromo.crossPromoGameImages.Length, chosenGames.Count);
+                    i < crossPromoGamesCount;
                     i++)
                 {
                     string crosspromoIconLink = games[gameString][chosenGames[i]][gameIconLinkString];

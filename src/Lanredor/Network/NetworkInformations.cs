@@ -95,11 +95,11 @@ namespace Lanredor.Network
 
         private IEnumerator CheckInternetReachability(float recheckTime = -1f)
         {
-            WaitForSeconds waitForTwoSeconds = null;
+            WaitForSeconds waitForRecheck = null;
 
             if (recheckTime!=-1f)
             {
-                waitForTwoSeconds = new WaitForSeconds(recheckTime);
+                waitForRecheck = new WaitForSeconds(recheckTime);
             }
 
             bool continuouslyLocal = true;
@@ -136,7 +136,7 @@ namespace Lanredor.Network
 
                 if(recheckTime != -1f)
                 {
-                    yield return waitForTwoSeconds;
+                    yield return waitForRecheck;
                 }
             }
         }
