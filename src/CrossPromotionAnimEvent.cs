@@ -14,7 +14,7 @@ public class CrossPromotionAnimEvent : MonoBehaviour
     
     int closeStateHash;
     int showStartBtnStateHash;
-    int hideLoadingStateHash;
+    int hideLoadingTriggerHash;
 
     void OnValidate()
     {
@@ -28,7 +28,7 @@ public class CrossPromotionAnimEvent : MonoBehaviour
         this.crossPromoAnimator = GetComponent<Animator>();
 
         this.closeStateHash = Animator.StringToHash("Base Layer.MainMenuClosed");
-        this.hideLoadingStateHash = Animator.StringToHash("HideLoading");
+        this.hideLoadingTriggerHash = Animator.StringToHash("HideLoading");
     }
         
     //Bind--To
@@ -36,7 +36,7 @@ public class CrossPromotionAnimEvent : MonoBehaviour
     {
         // Here the hash is used as a trigger parameter, not a state, so loadingAnimator needs a
         // trigger named HideLoading.
-        this.loadingAnimator.SetTrigger(this.hideLoadingStateHash);
+        this.loadingAnimator.SetTrigger(this.hideLoadingTriggerHash);
     }
 
     //Bind--To

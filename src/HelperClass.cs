@@ -19,9 +19,9 @@ public static class HelperClass {
         }
 
         if (taskBarMenu != null) {
-            var buttons2 = taskBarMenu.GetComponentsInChildren<Button>();
-            for (var i = 0; i < buttons2.Length; i++) {
-                buttons2[i].interactable = !buttons2[i].interactable;
+            var taskBarButtons = taskBarMenu.GetComponentsInChildren<Button>();
+            for (var i = 0; i < taskBarButtons.Length; i++) {
+                taskBarButtons[i].interactable = !taskBarButtons[i].interactable;
             }
         }
     }

@@ -155,11 +155,11 @@ public class LevelCharacterController : MonoBehaviour
             string[] strCompleteSplite = strComplete.Split('\n');
             
 
-            foreach (var t in strCompleteSplite)
+            foreach (var row in strCompleteSplite)
             {
-                for (var j = 1; j < t.Length + 1; j++)
+                for (var j = 1; j < row.Length + 1; j++)
                 {
-                    frameText.text =  str + t.Substring(t.Length - j, j);
+                    frameText.text =  str + row.Substring(row.Length - j, j);
                     yield return new WaitForSeconds(waitTime);
                 }
                 // Each finished row, including the last, gets a newline before the next row

@@ -24,7 +24,7 @@ public class NativeAdClass : MonoBehaviour
 	
 	[Header("Texts:")]
     public TextExtender 			title;
-    private Coroutine 				uc;
+    private Coroutine 				updateCoroutine;
 	
 	private bool 					isGameObjectRegisteredForImpression 	= false;
 	private bool 					isCrossPromoPictureShown				= false;
@@ -36,7 +36,7 @@ public class NativeAdClass : MonoBehaviour
 		isGameObjectRegisteredForImpression = isCrossPromoPictureShown = false;
 		gameObject.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
 		gameObject.transform.GetChild(0).GetChild(1).gameObject.SetActive(false);
-		uc = StartCoroutine(UpdateCorutine());
+		updateCoroutine = StartCoroutine(UpdateCorutine());
 	}
 	
 	IEnumerator UpdateCorutine()
@@ -94,14 +94,14 @@ public class NativeAdClass : MonoBehaviour
 	int GetRandomCrossPromo(int crossPromoImagesLength)
 	{
 		int randomValue = UnityEngine.Random.Range(0, crossPromoImagesLength);
-		string[] str    = {GeneralSettings.gameOneNativeInfo.ToLower(),
+		string[] crossPromoOptions = {GeneralSettings.gameOneNativeInfo.ToLower(),
 			               GeneralSettings.gameTwoNativeInfo.ToLower(),
 			               GeneralSettings.gameThreeNativeInfo.ToLower(),
 			               GeneralSettings.gameFourNativeInfo.ToLower()};
 			            		
 		string gameCompareString = GeneralSettings.GameName.ToLower();
 		
-		while(str[randomValue].Contains(gameCompareString))
+		while(crossPromoOptions[randomValue].Contains(gameCompareString))
 		{
 			randomValue	= UnityEngine.Random.Range(0, crossPromoImagesLength);
 		}
@@ -111,9 +111,9 @@ public class NativeAdClass : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		if(uc != null)
+		if(updateCoroutine != null)
 		{
-			StopCoroutine(uc);
+			StopCoroutine(updateCoroutine);
 		}
 	}
 

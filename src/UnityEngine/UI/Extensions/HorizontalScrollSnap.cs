@@ -152,10 +152,10 @@ namespace UnityEngine.UI.Extensions
                 return;
             }
 
-            int tmp = gameObject.GetComponent<ScrollRect>().content.childCount;
-            if (StartingScreen > tmp)
+            int pageCount = gameObject.GetComponent<ScrollRect>().content.childCount;
+            if (StartingScreen > pageCount)
             {
-                StartingScreen = tmp;
+                StartingScreen = pageCount;
             }
             if (StartingScreen < 1)
             {
@@ -226,10 +226,10 @@ namespace UnityEngine.UI.Extensions
 		{
             // World-space x, compared with the previous value so distances are not recomputed
             // while the content is still.
-            var tmpPosX = ScreensContainer.transform.position.x;
+            var containerPosX = ScreensContainer.transform.position.x;
             if (Variables.startHorizontalScroll)
             {
-                if (tmpPosX != previousScreensContainerPosX)
+                if (containerPosX != previousScreensContainerPosX)
                 {
                     for (int i = 0; i < elementsLength; i++)
                     {
@@ -249,7 +249,7 @@ namespace UnityEngine.UI.Extensions
                                 elements[i].SetActive(true);
                         }
                     }
-                    previousScreensContainerPosX = tmpPosX;
+                    previousScreensContainerPosX = containerPosX;
                 }
             }
 
@@ -361,8 +361,8 @@ namespace UnityEngine.UI.Extensions
         /// </summary>
         public int CurrentScreen()
         {
-            Vector3 v = FindClosestFrom(ScreensContainer.localPosition, _positions);
-            return _currentScreen = GetPageforPosition(v, _positions);
+            Vector3 closest = FindClosestFrom(ScreensContainer.localPosition, _positions);
+            return _currentScreen = GetPageforPosition(closest, _positions);
         }
 
         /// <summary>
@@ -398,12 +398,12 @@ namespace UnityEngine.UI.Extensions
 				return;
 			
 			this._scroll_rect.horizontalNormalizedPosition = 0;
-            Transform children = ScreensContainer.transform;
+            Transform container = ScreensContainer.transform;
 			int count = 0;
 
             // Walks the children in sibling order to the index-th one and detaches it to the scene
             // root.
-            foreach (Transform child in children)
+            foreach (Transform child in container)
             {
                 if (count == index)
                 {
@@ -468,8 +468,8 @@ namespace UnityEngine.UI.Extensions
         /// </summary>
         private int CurrentScreenBetweenLevels()
         {
-            Vector3 v = FindClosestFrom(ScreensContainer.localPosition, PositionsLevels);
-            return GetPageforPosition(v, PositionsLevels);
+            Vector3 closest = FindClosestFrom(ScreensContainer.localPosition, PositionsLevels);
+            return GetPageforPosition(closest, PositionsLevels);
         }
 
         /// <summary>
